@@ -1,0 +1,13 @@
+namespace NorsaLix.Models.Instruments.Filters
+{
+    /// <summary>
+    /// The numeric values are explicit, so the ordinals must not be reordered.
+    /// </summary>
+    public enum InstrumentFilterProperty
+    {
+        CLIENT_CODE = 1,
+        DESIGNATION = 2,
+        LOCATION = 3,
+        USAGE_STATUS = 4
+    }
+}

@@ -1,0 +1,10 @@
+namespace NorsaLix.Models.Settings
+{
+    public class SystemSettings
+    {
+        /// <summary>
+        /// Has no default and stays null until assigned.
+        /// </summary>
+        public string CurrencySymbol { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+namespace NorsaLix.Services.Device
+{
+    /// <summary>
+    /// Gives the device identity.
+    /// </summary>
+    public interface IGetDeviceInfo
+    {
+        string GetDeviceID();
+        string GetDeviceName();
+    }
+}

@@ -1,0 +1,44 @@
+using NorsaLix.Services.Client;
+using NorsaLix.Services.ExternalStorage;
+
+namespace NorsaLix.Services.Instruments.Documents;
+
+/// <summary>
+/// Service class for handling document download operations.
+/// </summary>
+public class DocumentsDownloadService : IDocumentsDownloadService
+{
+    private readonly APIHttpClient _httpClient;
+    private readonly IGetDownloadFullPath _getDlPath;
+
+    /// <summary>
+    /// Initializes a new instance of the <see cref="DocumentsDownloadService"/> class.
+    /// </summary>
+    /// <param name="httpClient">The <see cref="APIHttpClient"/> instance used for API communication.</param>
+    /// <param name="getDlPath">The <see cref="IGetDownloadFullPath"/> instance used to get downlaod paths.</param>
+    public DocumentsDownloadService(APIHttpClient httpClient, IGetDownloadFullPath getDlPath)
+    {
+        _httpClient = httpClient;
+        _getDlPath = getDlPath;
+    }
+
+    /// <summary>
+    /// Downloads a document from the API and saves it in the external storage.
+    /// </summary>
+    /// <param name="documentId">The ID of the document to download.</param>
+    /// <param name="filename">The filename to use when saving the document.</param>
+    /// <returns>The file path of the downloaded document.</returns>
+    public async Task<string> DownloadDocument(string documentId, string filename)
+    {
+        var response = await _httpClient.GetAsync($"/documents/{documentId}/content");
+        // Only a StreamContent body is accepted; any other content type ends in
+        // InvalidOperationException.
+        var responseContent = (response.Content as StreamContent) ?? throw new InvalidOperationException("Could not get document content.");
+        var destinationFile = _getDlPath.GetDownloadFullPath(filename);
+        // File.Create overwrites an existing file of the same name at the destination.
+        using var fs = File.Create(destinationFile);
+        // The file stream is disposed at the end of the method, after the copy has completed.
+        await responseContent.CopyToAsync(fs);
+        return destinationFile;
+    }
+}
