@@ -5,8 +5,10 @@ using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Localization;
 using NorsaLix.Models.Navigation;
+#if ANDROID
 using NorsaLix.Platforms.Android.Services.Device;
 using NorsaLix.Platforms.Android.Services.ExternalStorage;
+#endif
 using NorsaLix.Services.Client;
 using NorsaLix.Services.Connection;
 using NorsaLix.Services.Device;
@@ -47,7 +49,7 @@ namespace NorsaLix
 {
     public static class MauiProgram
     {
-        public static MauiApp CreateMauiApp()
+        public static MauiApp CreateMauiApp(Action<MauiAppBuilder>? configureHost = null)
         {
             var builder = MauiApp.CreateBuilder()
                 .UseMauiApp<App>()
@@ -149,22 +151,29 @@ namespace NorsaLix
             builder.Services.AddScoped<IFiltersStorageService, SecureFiltersStorageService>();
             builder.Services.AddScoped<IScannerStorageService, SecureScannerStorageService>();
 
-            // Android implementations bound to shared interfaces; this file compiles only for the
-            // Android target.
+#if ANDROID
+            // Android implementations bound to shared interfaces; elsewhere the host registers its
+            // own.
             builder.Services.AddScoped<IGetDownloadFullPath, AndroidGetDownloadFullPath>();
             
             builder.Services.AddTransient<IGetDeviceInfo, AndroidGetDeviceInfo>();
+#endif
 
             // Handler mappings are global and must be registered before any control of these types
             // is created.
             BorderlessEntry.RegisterMapping();
             InteractiveGrid.RegisterMapping();
 
+#if ANDROID
             builder.ConfigureMauiHandlers(h =>
             {
                 // Registers the native handler that backs the barcode camera view.
                 h.AddNativeCameraViewHandler();
             });
+#endif
+
+            // A host other than Android adds its own registrations here.
+            configureHost?.Invoke(builder);
             
             return builder.Build();
         }

@@ -1,5 +1,6 @@
 using CommunityToolkit.Maui.Converters;
 using NorsaLix.Models.Instruments;
+using Permissions = NorsaLix.Models.Instruments.Permissions;
 
 namespace NorsaLix.Dtos.Instruments
 {

@@ -1,4 +1,5 @@
 using NorsaLix.Models.UserDevice;
+using Device = NorsaLix.Models.UserDevice.Device;
 
 namespace NorsaLix.Dtos.UserDevices
 {

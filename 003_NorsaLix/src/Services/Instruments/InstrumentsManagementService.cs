@@ -1,3 +1,4 @@
+using NorsaLix.Dtos;
 using NorsaLix.Dtos.Instruments;
 using NorsaLix.Helpers;
 using NorsaLix.Models.Instruments;

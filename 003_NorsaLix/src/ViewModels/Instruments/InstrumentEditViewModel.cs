@@ -139,7 +139,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         IsBusy = true;
 
-        (bool result, string value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInformationsPage_TemporaryLocation, canClearField: true, false, GetTemporaryLocations);
+        (bool result, string value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInformationsPage_TemporaryLocation, allowFreeText: false, isRequired: false, GetTemporaryLocations);
 
         if (result)
             TemporaryLocation = value;

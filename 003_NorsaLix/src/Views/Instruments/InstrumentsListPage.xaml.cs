@@ -1,4 +1,5 @@
 using CommunityToolkit.Maui.Core.Platform;
+using NorsaLix.Models.Instruments.Filters;
 using NorsaLix.ViewModels;
 using NorsaLix.ViewModels.Connection;
 using NorsaLix.ViewModels.Instruments;
@@ -15,12 +16,20 @@ public partial class InstrumentsListPage : ContentPage
 {
     private bool _filtersExpanded;
 
+    /// <summary>
+    /// The XAML binds against the page itself, so renaming any of these three properties breaks the
+    /// compiled binding paths such as InstrumentsVM.IsSelectionMode.
+    /// </summary>
     public InstrumentsListViewModel InstrumentsVM { get; }
     public DisconnectionViewModel DisconnectionVM { get; }
     public readonly ScannerNavigationViewModel _scannerNavVM;
     public AboutPageNavigationViewModel AboutPageNavVM { get; }
     public readonly InstrumentInterventionsNavigationViewModel _interventionsNavigationVM;
     public InstrumentClearFiltersViewModel InstrumentClearFiltersVM { get; }
+    /// <summary>
+    /// These properties are get-only, so replacing a view model after construction would not refresh
+    /// the page's bindings.
+    /// </summary>
     public InstrumentGlobalFilterViewModel InstrumentGlobalFilterVM { get; }
 
     public InstrumentsListPage( InstrumentsListViewModel instrumentsVM,
@@ -46,6 +55,7 @@ public partial class InstrumentsListPage : ContentPage
         InitServices();
 
         InitializeComponent();
+        BindableLayout.SetItemTemplate(activeFiltersLayout, CreateActiveFilterTemplate());
         // The page is its own binding context, so the XAML binds to the view model properties
         // exposed here.
         BindingContext = this;
@@ -105,6 +115,8 @@ public partial class InstrumentsListPage : ContentPage
     }
     private void InitCollection()
     {
+        instrumentsCollectionView.ItemTemplate = new DataTemplate(new bx { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+
         // The list scrolls back to the top and the empty view is attached only once the first
         // batch has loaded.
         InstrumentsVM.FirstBatchItemLoaded += () =>
@@ -245,5 +257,80 @@ public partial class InstrumentsListPage : ContentPage
     {
         InstrumentsVM.ActivateFilters();
         await InstrumentClearFiltersVM.ClearFilters();
+    }
+
+    /// <summary>
+    /// Builds the chip template for one active filter; each chip's binding context is the filter
+    /// item itself, so the label and the button's parameter both bind to that item.
+    /// </summary>
+    private DataTemplate CreateActiveFilterTemplate()
+    {
+        return new DataTemplate(() =>
+        {
+            var filterLabel = new Label
+            {
+                TextColor = FindStaticResource("PrimaryText") as Color,
+                LineBreakMode = LineBreakMode.MiddleTruncation
+            };
+            filterLabel.SetBinding(Label.TextProperty, new Binding(
+                nameof(InstrumentFilter.Value),
+                converter: FindStaticResource("InstrumentFilterToStringConverter") as IValueConverter));
+
+            var removeButton = new ImageButton
+            {
+                Source = ImageSource.FromFile("close_black"),
+                WidthRequest = 20,
+                HeightRequest = 20
+            };
+            Grid.SetColumn(removeButton, 1);
+            // The command lives on the page's view model, not on the filter item, so this binding
+            // takes an explicit source instead of the chip's binding context.
+            removeButton.SetBinding(ImageButton.CommandProperty, new Binding(
+                "InstrumentClearFiltersVM.RemoveFilterCommand",
+                source: behind));
+            // "." passes the whole filter item to the command, so the command receives the exact
+            // filter whose chip was tapped.
+            removeButton.SetBinding(ImageButton.CommandParameterProperty, new Binding("."));
+
+            var grid = new Grid
+            {
+                ColumnDefinitions =
+                {
+                    new ColumnDefinition(GridLength.Star),
+                    new ColumnDefinition(GridLength.Auto)
+                }
+            };
+            grid.Children.Add(filterLabel);
+            grid.Children.Add(removeButton);
+
+            var secondary = FindStaticResource("Secondary");
+            return new Border
+            {
+                BackgroundColor = secondary as Color,
+                Stroke = secondary as Brush ?? (secondary is Color strokeColor ? new SolidColorBrush(strokeColor) : null),
+                HeightRequest = 35,
+                Padding = new Thickness(10, 5),
+                Content = grid
+            };
+        });
+    }
+
+    /// <summary>
+    /// Page resources take precedence over application resources; returns null when neither has the
+    /// key, so callers' "as" casts yield null.
+    /// </summary>
+    private object FindStaticResource(string key)
+    {
+        if (Resources != null && Resources.TryGetValue(key, out var value))
+        {
+            return value;
+        }
+
+        if (Application.Current?.Resources != null && Application.Current.Resources.TryGetValue(key, out value))
+        {
+            return value;
+        }
+
+        return null;
     }
 }

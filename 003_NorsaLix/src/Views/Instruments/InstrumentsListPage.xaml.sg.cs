@@ -11,6 +11,11 @@ namespace NorsaLix.Views.Instruments
 	{
 		private sealed partial class bx
 		{
+			// The page whose rows are built, and the elements whose resources come before the
+			// application's.
+			internal InstrumentsListPage root;
+			internal object[] parentValues;
+
 			/// <summary>
 			/// Builds one list row in code; the returned InteractiveGrid is the template root, so
 			/// every binding below resolves against the row item, exposing IsSelected and Item.

@@ -5,6 +5,8 @@ namespace NorsaLix.Models.Instruments.Filters
     /// </summary>
     public enum InstrumentFilterProperty
     {
+        // No property: the default of a filter property that was not given.
+        None = 0,
         CLIENT_CODE = 1,
         DESIGNATION = 2,
         LOCATION = 3,

@@ -1,3 +1,4 @@
+using NorsaLix.Dtos.Instruments.Documents;
 using NorsaLix.Helpers;
 using NorsaLix.Models.Instruments.Documents;
 using NorsaLix.Services.Client;

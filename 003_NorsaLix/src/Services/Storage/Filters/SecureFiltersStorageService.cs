@@ -28,9 +28,9 @@ public class SecureFiltersStorageService : SecureStorageService, IFiltersStorage
     public void ClearFilters()
     {
         ClearGlobalFilter();
-        // Walks every enum member, so a newly added property is cleared without editing this
-        // method.
-        foreach (InstrumentFilterProperty property in Enum.GetValues<InstrumentFilterProperty>())
+        // Walks every enum member but None, so a newly added property is cleared without editing
+        // this method.
+        foreach (InstrumentFilterProperty property in Enum.GetValues<InstrumentFilterProperty>().Where(p => p != InstrumentFilterProperty.None))
             ClearFiltersByProperty(property);
     }
 
@@ -41,9 +41,9 @@ public class SecureFiltersStorageService : SecureStorageService, IFiltersStorage
     {
         InstrumentFilters filtersParameters = new();
         filtersParameters.Search = LoadSearch();
-        // Every enum member must be mapped in the switch below, or loading throws
+        // Every enum member but None must be mapped in the switch below, or loading throws
         // InvalidOperationException.
-        foreach (InstrumentFilterProperty property in Enum.GetValues<InstrumentFilterProperty>())
+        foreach (InstrumentFilterProperty property in Enum.GetValues<InstrumentFilterProperty>().Where(p => p != InstrumentFilterProperty.None))
         {
             ICollection<InstrumentFilter> instrumentFilters = GetInstrumentFiltersParametersCollectionByProperty(property, filtersParameters);
             IEnumerable<InstrumentFilter> loadedFiltersOfProperty = LoadFiltersByProperty(property);

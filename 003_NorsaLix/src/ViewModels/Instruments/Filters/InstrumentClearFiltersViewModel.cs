@@ -32,22 +32,22 @@ namespace NorsaLix.ViewModels.Instruments.Filters
         }
 
         /// <summary>
-        /// Removes the filter from the stored set first, then from the shown list, then goes back.
-        /// Updates are not dispatched here, unlike ClearFilters.
+        /// Removes the filter from the stored set first, then from the shown list, then goes back
+        /// and reloads the list; unlike ClearFilters, the filters section stays open.
         /// </summary>
         [RelayCommand]
         private async Task RemoveFilter(InstrumentFilter instrumentFilter)
         {
             await _filtersVM.RemoveFilter(instrumentFilter);
             CurrentFilters.Remove(instrumentFilter);
-            await _backNavigationVM.NavigateBackAndRefresh(navigateBack: true, dispatchUpdates: false);
+            await _backNavigationVM.NavigateBackAndRefresh(refresh: true, collapse: false);
         }
 
         [RelayCommand]
         public async Task ClearFilters()
         {
             _filtersVM.ClearFilters();
-            await _backNavigationVM.NavigateBackAndRefresh(navigateBack: true, dispatchUpdates: true);
+            await _backNavigationVM.NavigateBackAndRefresh(refresh: true, collapse: true);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace NorsaLix.ViewModels.Instruments.Filters
             // The search is stored before going back, so the refresh that follows uses the new
             // value.
             await SetSearchFilter(Search);
-            await _backNavigationVM.NavigateBackAndRefresh(navigateBack: true, dispatchUpdates: true);
+            await _backNavigationVM.NavigateBackAndRefresh(refresh: true, collapse: true);
         }
 
         public async Task SetSearchFilter(string search)

@@ -85,7 +85,7 @@ namespace NorsaLix.ViewModels.Instruments.Filters
             // Replaces all filters for this property with the current selection. An empty
             // selection clears them.
             await _filtersVM.SetFiltersByProperty(FilterProperty, SelectedItems);
-            await _backNavigationVM.NavigateBackAndRefresh(navigateBack: true, dispatchUpdates: true);
+            await _backNavigationVM.NavigateBackAndRefresh(refresh: true, collapse: true);
         }
     }
 }

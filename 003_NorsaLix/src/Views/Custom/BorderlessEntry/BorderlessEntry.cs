@@ -1,7 +1,6 @@
+#if ANDROID
 using Android.Widget;
 using Microsoft.Maui.Handlers;
-
-#if ANDROID
 using Microsoft.Maui.Platform;
 #endif
 

@@ -20,7 +20,7 @@ namespace NorsaLix.Views.Custom.BottomSheet
         public static readonly BindableProperty TextColorProperty =
                 BindableProperty.Create(nameof(TextColor),
                                         typeof(Color),
-                                        typeof(BottomSheet),
+                                        typeof(BottomSheetItem),
                                         Colors.Black,
                                         BindingMode.TwoWay);
 

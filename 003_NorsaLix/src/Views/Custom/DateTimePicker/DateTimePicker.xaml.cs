@@ -66,6 +66,6 @@ public partial class DateTimePicker : ContentView
 	{
 		// Seconds are always written as zero; a bound value of 09:15:42 becomes 09:15:00 once
 		// either picker changes.
-		DateTime = new DateTime(datePicker.Date.Year, datePicker.Date.Month, datePicker.Date.Day, timePicker.Time.Hours, timePicker.Time.Minutes, 0);
+		DateTime = new DateTime(datePicker.Date.Value.Year, datePicker.Date.Value.Month, datePicker.Date.Value.Day, timePicker.Time.Value.Hours, timePicker.Time.Value.Minutes, 0);
 	}
 }

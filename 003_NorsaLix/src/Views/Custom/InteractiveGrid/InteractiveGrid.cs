@@ -1,4 +1,6 @@
+#if ANDROID
 using Android.OS;
+#endif
 using System.Windows.Input;
 
 namespace NorsaLix.Views.Custom.InteractiveGrid
@@ -55,6 +57,7 @@ namespace NorsaLix.Views.Custom.InteractiveGrid
         /// </summary>
         public static void RegisterMapping()
         {
+#if ANDROID
             Microsoft.Maui.Handlers.LayoutHandler.Mapper.AppendToMapping("InteractiveGrid", (handler, view) =>
             {
                 if (view is InteractiveGrid grid)
@@ -73,6 +76,7 @@ namespace NorsaLix.Views.Custom.InteractiveGrid
                     };
                 }
             });
+#endif
         }
 
         private static void ExecuteTapInteraction(InteractiveGrid grid)

@@ -1,3 +1,4 @@
+#if ANDROID
 using Microsoft.Maui.Hosting;
 using NorsaLix.Platforms.Android.Views.NativeCameraView;
 
@@ -16,3 +17,4 @@ namespace NorsaLix.Views.Custom.NativeCameraView
         }
     }
 }
+#endif

@@ -17,6 +17,12 @@ public partial class InstrumentInformationsPage : ContentPage
     #region proprties
     public SystemSettingsViewModel SystemSettingsVM { get; }
     #endregion
+    #region named elements
+    // Set by InitializeComponent, which builds this page in code.
+    private InstrumentInformationsPage behind;
+    private ScrollView scrollView;
+    private VerticalStackLayout vLayout;
+    #endregion
 
     public InstrumentInformationsPage(InstrumentInformationsViewModel informationsVM, InstrumentInterventionsNavigationViewModel interventionsNavigationVM, InstrumentEditNavigationViewModel instrumentEditNavigationVM, SystemSettingsViewModel systemSettingsVM)
     {

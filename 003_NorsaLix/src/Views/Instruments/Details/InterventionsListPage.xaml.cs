@@ -230,7 +230,7 @@ public partial class InterventionsListPage
         // non-UI context; the local removal and timer start do not wait for it.
         MainThread.BeginInvokeOnMainThread(() =>
         {
-            ISnackbar? snackBar = Snackbar.Make(text: AppResources.InstrumentsInterventionPage_DeletedIntervention, action: CancelDeletion, actionButtonText: AppResources.InstrumentsInterventionPage_Cancel, duration: TimeSpan.FromSeconds(5), visualOptions: new SnackbarOptions()
+            ISnackbar? snackBar = Snackbar.Make(message: AppResources.InstrumentsInterventionPage_DeletedIntervention, action: CancelDeletion, actionButtonText: AppResources.InstrumentsInterventionPage_Cancel, duration: TimeSpan.FromSeconds(5), visualOptions: new SnackbarOptions()
             {
                 BackgroundColor = Colors.Black,
                 TextColor = Colors.White,

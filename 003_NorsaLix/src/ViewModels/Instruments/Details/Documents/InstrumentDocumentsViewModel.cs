@@ -1,7 +1,5 @@
 using NorsaLix.Models.Instruments.Documents;
 using NorsaLix.Models.Navigation;
-using NorsaLix.Models.Stations;
-using NorsaLix.Services.Instruments.Certificates;
 using NorsaLix.Services.Instruments.Documents;
 using System;
 using System.Collections.Generic;

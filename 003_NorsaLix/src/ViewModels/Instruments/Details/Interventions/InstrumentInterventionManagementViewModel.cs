@@ -105,7 +105,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
         // selector from opening.
         IsBusy = true;
         // Free entry and adding new values are allowed here. Provider and worker are select-only.
-        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Intervention, isSelectOnly: false, enableAdd: true, fetchFunction: GetInterventionNames);
+        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Intervention, allowFreeText: true, isRequired: false, fetchFunction: GetInterventionNames);
         if (confirmed)
             InterventionName = value;
         IsBusy = false;
@@ -121,7 +121,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task OpenAssessmentEdition()
     {
         IsBusy = true;
-        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Assessment, isSelectOnly: false, enableAdd: false, fetchFunction: GetAssessments);
+        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Assessment, allowFreeText: false, isRequired: false, fetchFunction: GetAssessments);
         if (confirmed)
             Assessment = value;
         IsBusy = false;
@@ -137,7 +137,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task OpenProviderEdition()
     {
         IsBusy = true;
-        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Provider, isSelectOnly: true, enableAdd: false, fetchFunction: GetProviders);
+        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Provider, allowFreeText: false, isRequired: false, fetchFunction: GetProviders);
         if (confirmed)
             Provider = value;
         IsBusy = false;
@@ -153,7 +153,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task OpenWorkerEdition()
     {    
         IsBusy = true;
-        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Worker, isSelectOnly: true, enableAdd: false, fetchFunction: GetWorkers);
+        var (confirmed, value) = await SelectFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Worker, allowFreeText: false, isRequired: false, fetchFunction: GetWorkers);
         if (confirmed)
             Worker = value;
         IsBusy = false;
@@ -169,7 +169,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task OpenCommentEdition()
     {
         IsBusy = true;
-        var (confirmed, value) = await FreeFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Comment, Comment, multiline: false);
+        var (confirmed, value) = await FreeFieldPage.OpenAsModal(AppResources.InstrumentsInterventionPage_Comment, Comment, isRequired: false);
         if (confirmed)
             Comment = value;
         IsBusy = false;

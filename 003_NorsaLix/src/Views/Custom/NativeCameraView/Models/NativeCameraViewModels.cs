@@ -99,4 +99,27 @@ namespace NorsaLix.Views.Custom.NativeCameraView.Models
         /// </summary>
         public float Confidence { get; set; }
     }
+
+    /// <summary>
+    /// The values are ML Kit's barcode format constants: the Android scanner casts ML Kit's format
+    /// straight to this type.
+    /// </summary>
+    [Flags]
+    public enum BarcodeFormats
+    {
+        Code128 = 1,
+        Code39 = 2,
+        Code93 = 4,
+        CodaBar = 8,
+        DataMatrix = 16,
+        Ean13 = 32,
+        Ean8 = 64,
+        Itf = 128,
+        QRCode = 256,
+        Upca = 512,
+        Upce = 1024,
+        Pdf417 = 2048,
+        Aztec = 4096,
+        All = 0xFFFF
+    }
 }

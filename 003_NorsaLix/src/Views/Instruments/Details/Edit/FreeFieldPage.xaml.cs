@@ -50,7 +50,7 @@ public partial class FreeFieldPage : ContentPage
     /// Returns (true, text) on confirm and (false, null) on cancel; awaiting a cancelled task
     /// throws TaskCanceledException.
     /// </summary>
-    public static async Task<(bool, string)> OpenAsModal(string pageTitle, string currentValue, bool isRequired)
+    public static async Task<(bool result, string content)> OpenAsModal(string pageTitle, string currentValue, bool isRequired = false)
     {
         TaskCompletionSource<string> tcs = new();
         Task<string> task = tcs.Task;

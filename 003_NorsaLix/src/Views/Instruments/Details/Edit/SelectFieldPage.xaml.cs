@@ -1,5 +1,4 @@
 using CommunityToolkit.Maui.Core.Platform;
-using CommunityToolkit.Maui.Extensions;
 using NorsaLix.ViewModels.Instruments.Details.Edit;
 using NorsaLix.Resources.Strings;
 

@@ -1,0 +1,8 @@
+using NorsaLix.Models.Settings;
+
+namespace NorsaLix.Services.Settings;
+
+public interface ISystemSettingsService
+{
+    Task<SystemSettings?> GetSystemSettings();
+}

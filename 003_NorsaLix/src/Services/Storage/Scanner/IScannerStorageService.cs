@@ -1,0 +1,11 @@
+using NorsaLix.Models.Scanner;
+
+namespace NorsaLix.Services.Storage.Scanner
+{
+    public interface IScannerStorageService
+    {
+        Task<ScannerMode> GetLastScannerMode();
+        Task SetLastScannerMode(ScannerMode mode);
+        void Clear();
+    }
+}

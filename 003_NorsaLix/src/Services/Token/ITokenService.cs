@@ -1,0 +1,7 @@
+namespace NorsaLix.Services.Token
+{
+    public interface ITokenService
+    {
+        Task<RefreshTokenResult> RefreshAccessToken();
+    }
+}

@@ -1,0 +1,11 @@
+namespace NorsaLix.Services.Token
+{
+    public enum RefreshTokenResult
+    {
+        Success,
+        NotAvailable,
+        Failed,
+        NetworkError,
+        UnknownIssue
+    }
+}

@@ -1,0 +1,9 @@
+using NorsaLix.Models.Users;
+
+namespace NorsaLix.Services.Users
+{
+    public interface IUserService
+    {
+        Task<User?> GetCurrentUser();
+    }
+}

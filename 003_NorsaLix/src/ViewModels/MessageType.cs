@@ -1,0 +1,7 @@
+namespace NorsaLix.ViewModels
+{
+    public enum MessageType
+    {
+        AccessExpired
+    }
+}
