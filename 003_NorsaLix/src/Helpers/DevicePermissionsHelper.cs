@@ -39,6 +39,11 @@ namespace NorsaLix.Helpers
         /// </summary>
         private static async Task<bool> RequestPermission<TPermission>() where TPermission : Permissions.BasePlatformPermission, new()
         {
+#if !ANDROID
+            // Only Android asks the user for runtime permissions.
+            await Task.CompletedTask;
+            return true;
+#else
             var permissionStatus = await Permissions.CheckStatusAsync<TPermission>();
             if (permissionStatus != PermissionStatus.Granted)
             {
@@ -50,6 +55,7 @@ namespace NorsaLix.Helpers
             }
 
             return true;
+#endif
         }
     }
 }
