@@ -16,6 +16,9 @@ public sealed class MainThreadLoop : SynchronizationContext, IDispatcher, IDispa
         _thread.Start();
     }
 
+    /// <summary>Where an exception that escapes the main thread's work is told.</summary>
+    public Action<string> Report { get; set; } = Console.Error.WriteLine;
+
     public bool IsDispatchRequired => Thread.CurrentThread != _thread;
 
     private void Run()
@@ -29,7 +32,7 @@ public sealed class MainThreadLoop : SynchronizationContext, IDispatcher, IDispa
             }
             catch (Exception e)
             {
-                Console.Error.WriteLine($"[main thread] {e}");
+                Report($"[main thread] {e}");
             }
         }
     }

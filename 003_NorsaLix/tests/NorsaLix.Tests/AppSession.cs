@@ -1,4 +1,6 @@
+using System.Reflection;
 using AndroidHost;
+using NorsaLix.Views;
 
 // The app and MAUI keep process-wide state (the current application, dispatcher, Essentials), so one
 // app runs at a time.
@@ -23,6 +25,8 @@ public sealed class AppSession
 
     public static async Task<AppSession> Start(string? dataFolder = null)
     {
+        // On a phone each start is a new process: the sign-in page's first-start flag is set again.
+        typeof(ConnectionPage).GetField("firstStart", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, true);
         var session = new AppSession(dataFolder ?? NewDataFolder());
         await session.Host.Start();
         return session;
@@ -42,7 +46,7 @@ public sealed class AppSession
         var until = DateTime.UtcNow.AddSeconds(seconds);
         while (DateTime.UtcNow < until)
         {
-            if (await OnMain(read) is { } value)
+            if (await OnMain(read).WaitAsync(TimeSpan.FromSeconds(seconds)) is { } value)
                 return value;
             await Task.Delay(50);
         }

@@ -10,8 +10,10 @@ namespace NorsaLix.ViewModels.Navigation
         public static SemaphoreSlim _semNav = new SemaphoreSlim(1, 1);
         public void NavigateToConnectionPage(MessageType messageType)
         {
-            // Blocks the calling thread until any earlier navigation has released the semaphore.
-            _semNav.Wait();
+            // A navigation already under way serves this call too: waiting for it here would block
+            // the main thread that it needs to finish.
+            if (!_semNav.Wait(0))
+                return;
 
             if (Application.Current.MainPage is ConnectionShell)
             {

@@ -14,10 +14,10 @@ public class SecureConnectionStorageService : SecureStorageService, IConnectionS
     public async Task<string?> GetAccessToken() => await SecureStorage.Default.GetAsync("bralanorAccessToken");
 
     /// <summary>
-    /// The result of JsonSerializer.Deserialize throws if no expiry was ever stored, so call this
-    /// only after SetAccessToken.
+    /// Gives the default DateTime when no expiry is stored (never signed in, or tokens cleared),
+    /// which the API handler takes as expired.
     /// </summary>
-    public async Task<DateTime> GetAccessTokenExpirationTime() => JsonSerializer.Deserialize<DateTime>((await SecureStorage.Default.GetAsync("bralanorAccessTokenExpirationTime"))!);
+    public async Task<DateTime> GetAccessTokenExpirationTime() => await SecureStorage.Default.GetAsync("bralanorAccessTokenExpirationTime") is { } expirationTime ? JsonSerializer.Deserialize<DateTime>(expirationTime) : default;
 
     public async Task SetRefreshToken(string token)
     {
