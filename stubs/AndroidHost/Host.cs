@@ -115,6 +115,8 @@ public sealed class Host
         {
             shell.Navigated -= OnShellNavigated;
             shell.Navigated += OnShellNavigated;
+            shell.PropertyChanged -= OnShellPropertyChanged;
+            shell.PropertyChanged += OnShellPropertyChanged;
             ShowShellContent(shell);
         }
         else
@@ -130,6 +132,13 @@ public sealed class Host
     private void OnDescendantAdded(object? sender, ElementEventArgs e) => AttachTree(e.Element);
 
     private void OnShellNavigated(object? sender, ShellNavigatedEventArgs e) => ShowShellContent((Shell)sender!);
+
+    private void OnShellPropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)
+    {
+        // A move to another item or tab shows its page, as the Shell's renderer does.
+        if (e.PropertyName is nameof(Shell.CurrentItem) or nameof(Shell.CurrentState))
+            ShowShellContent((Shell)sender!);
+    }
 
     /// <summary>
     /// Creates the page of the Shell's current content, as the Shell's Android renderer does when

@@ -1,6 +1,8 @@
+using System.Globalization;
 using System.Reflection;
 using AndroidHost;
 using NorsaLix.Views;
+using NorsaLix.Views.Instruments;
 
 // The app and MAUI keep process-wide state (the current application, dispatcher, Essentials), so one
 // app runs at a time.
@@ -18,19 +20,26 @@ public sealed class AppSession
 
     private AppSession(string dataFolder)
     {
-        Host = new Host(dataFolder) { Show = _ => { } };
+        // What the screen shows goes to the file NORSALIX_TEST_LOG names, if any.
+        var log = Environment.GetEnvironmentVariable("NORSALIX_TEST_LOG");
+        Host = new Host(dataFolder) { Show = s => { if (log is not null) File.AppendAllText(log, s + Environment.NewLine); } };
+        Host.MainThread.Report = Host.Show;
     }
 
     public static string NewDataFolder() => Path.Combine(Path.GetTempPath(), "norsalix-tests", Guid.NewGuid().ToString("N"));
 
     public static async Task<AppSession> Start(string? dataFolder = null)
     {
-        // On a phone each start is a new process: the sign-in page's first-start flag is set again.
+        // On a phone each start is a new process: no language is applied yet, and the sign-in
+        // page's first-start flag is set again.
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
         typeof(ConnectionPage).GetField("firstStart", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, true);
         var session = new AppSession(dataFolder ?? NewDataFolder());
         await session.Host.Start();
         return session;
     }
+
+    public IServiceProvider Services => Host.Window.Handler!.MauiContext!.Services;
 
     public Task<T> OnMain<T>(Func<T> work) => Host.MainThread.Invoke(() => Task.FromResult(work()));
 
@@ -54,4 +63,28 @@ public sealed class AppSession
     }
 
     public Task<TPage> WaitForPage<TPage>() where TPage : Page => WaitFor(() => Host.CurrentPage as TPage);
+
+    /// <summary>
+    /// Signs in through the sign-in page and waits for the first page of instruments.
+    /// </summary>
+    public async Task<InstrumentsListPage> SignIn(string login = "j.martin")
+    {
+        var page = await WaitForPage<ConnectionPage>();
+        await OnMain(async () =>
+        {
+            page.ConnectionVM.Login = login;
+            page.ConnectionVM.Password = "Password1!";
+            await page.ConnectionVM.ConnectCommand.ExecuteAsync(null);
+        });
+        return await WaitForList();
+    }
+
+    /// <summary>
+    /// Waits for the instruments list to show, once it has loaded.
+    /// </summary>
+    public async Task<InstrumentsListPage> WaitForList()
+    {
+        var list = await WaitForPage<InstrumentsListPage>();
+        return await WaitFor(() => list.InstrumentsVM.IsRefreshing || list.InstrumentsVM.IsLoading || list.InstrumentsVM.Items.Count == 0 ? null : list);
+    }
 }

@@ -1,0 +1,75 @@
+using NorsaLix.Models.Instruments.Filters;
+using NorsaLix.Resources.Strings;
+using NorsaLix.Views.Custom.BottomSheet;
+using NorsaLix.Views.Instruments;
+using NorsaLix.Views.Instruments.Filters;
+
+namespace NorsaLix.Tests;
+
+public class InstrumentsListTests
+{
+    [Fact]
+    public async Task List_loads_more_pages_searches_and_enters_selection_mode()
+    {
+        await ApiServer.StartFresh();
+        var app = await AppSession.Start();
+        var list = await app.SignIn();
+        var vm = list.InstrumentsVM;
+
+        await app.OnMain(() => vm.LoadMoreCommand.ExecuteAsync(null));
+        Assert.Equal(40, await app.OnMain(() => vm.Items.Count));
+        Assert.Equal(vm.Items.Count, vm.Items.Select(i => i.Item.Id).Distinct().Count());
+
+        await app.OnMain(async () =>
+        {
+            list.InstrumentGlobalFilterVM.Search = "Caliper";
+            await list.InstrumentGlobalFilterVM.ApplySearchFilterCommand.ExecuteAsync(null);
+        });
+        list = await app.WaitFor(() => vm.Items.Count is > 0 and < 20 ? list : null);
+        Assert.All(vm.Items, i => Assert.Equal("Caliper", i.Item.Designation));
+
+        await app.OnMain(() => vm.EnterSelectionModeCommand.ExecuteAsync(vm.Items[0]));
+        Assert.Equal(1, vm.SelectedItemsCount);
+        Assert.True(await app.OnMain(() => list.SendBackButtonPressed()));
+        Assert.False(vm.IsSelectionMode);
+    }
+
+    private static Task ChooseInFilterSheet(AppSession app, InstrumentsListPage list, string choice) => app.OnMain(async () =>
+    {
+        app.Host.Settings.ActionSheetAnswer = _ => choice;
+        await AndroidHost.Screen.Find<BottomSheet>(list).Single().Open();
+    });
+
+    [Fact]
+    public async Task A_filter_chosen_on_its_page_narrows_the_list_shows_a_chip_and_is_kept_across_starts()
+    {
+        await ApiServer.StartFresh();
+        var dataFolder = AppSession.NewDataFolder();
+        var app = await AppSession.Start(dataFolder);
+        var list = await app.SignIn();
+
+        await ChooseInFilterSheet(app, list, AppResources.Filters_UsageStatus);
+        var filtersPage = await app.WaitForPage<InstrumentsFiltersPage>();
+        var filters = filtersPage.InstrumentPropertyFiltersVM;
+        var inUse = await app.WaitFor(() => filters.Items.FirstOrDefault(f => f.Item.Value == "In use"));
+        Assert.Equal(12, inUse.Item.InstrumentsCount);
+        await app.OnMain(async () =>
+        {
+            filters.UpdateIsSelected(inUse);
+            await filters.UpdateSelectedFiltersCommand.ExecuteAsync(null);
+        });
+
+        list = await app.WaitFor(() => list.InstrumentsVM.Items.Count == 12 ? list : null);
+        Assert.All(list.InstrumentsVM.Items, i => Assert.Equal("In use", i.Item.UsageStatus));
+        Assert.Equal("In use", Assert.Single(list.InstrumentClearFiltersVM.CurrentFilters).Value);
+        Assert.Single(await app.OnMain(() => AndroidHost.Screen.Find<Border>(list).Where(b => b.BindingContext is InstrumentFilter).ToList()));
+
+        var restarted = await AppSession.Start(dataFolder);
+        var restartedList = await restarted.WaitForList();
+        Assert.Equal(12, restartedList.InstrumentsVM.Items.Count);
+
+        await ChooseInFilterSheet(restarted, restartedList, AppResources.InstrumentsListPage_RemoveFiltersButton);
+        await restarted.WaitFor(() => restartedList.InstrumentsVM.Items.Count == 20 ? restartedList : null);
+        Assert.Empty(restartedList.InstrumentClearFiltersVM.CurrentFilters);
+    }
+}
