@@ -1,6 +1,7 @@
 // Stand-in for the Android device and MAUI's Android layer (the Android host stand-in): it starts
 // NorsaLix as MainApplication does, gives it a main thread, a window and plain handlers, follows
 // its pages, answers its alerts and gives MAUI Essentials their platform part.
+using CommunityToolkit.Maui.Core;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Maui.ApplicationModel;
 using Microsoft.Maui.Devices;
@@ -67,6 +68,8 @@ public sealed class Host
             builder.Services.AddScoped<IGetDownloadFullPath>(_ => new HostGetDownloadFullPath(Path.Combine(DataFolder, "Download")));
             builder.Services.AddSingleton(AlertAnswerer.SubscriptionType, AlertAnswerer.Create(this));
         });
+
+        CommunityToolkit.Maui.Alerts.Snackbar.Shown += (snackbar, _) => Show($"[snackbar] {((ISnackbar)snackbar!).Text}");
 
         var app = (Application)MauiApp.Services.GetRequiredService<IApplication>();
         Attach(app, new MauiContext(MauiApp.Services));

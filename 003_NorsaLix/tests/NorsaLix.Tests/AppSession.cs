@@ -1,7 +1,9 @@
 using System.Globalization;
 using System.Reflection;
 using AndroidHost;
+using CommunityToolkit.Maui.Alerts;
 using NorsaLix.Views;
+using NorsaLix.Views.Custom.InteractiveGrid;
 using NorsaLix.Views.Instruments;
 
 // The app and MAUI keep process-wide state (the current application, dispatcher, Essentials), so one
@@ -35,6 +37,7 @@ public sealed class AppSession
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = null;
         typeof(ConnectionPage).GetField("firstStart", BindingFlags.Static | BindingFlags.NonPublic)!.SetValue(null, true);
         var session = new AppSession(dataFolder ?? NewDataFolder());
+        Snackbar.Shown += (snackbar, _) => { lock (session.Snackbars) session.Snackbars.Add(((Snackbar)snackbar!).Text); };
         await session.Host.Start();
         return session;
     }
@@ -63,6 +66,52 @@ public sealed class AppSession
     }
 
     public Task<TPage> WaitForPage<TPage>() where TPage : Page => WaitFor(() => Host.CurrentPage as TPage);
+
+    /// <summary>
+    /// The row the list's item template makes for one item, as the phone's list view does.
+    /// </summary>
+    public Task<View> Row(ItemsView list, object item) => OnMain(() =>
+    {
+        var row = (View)list.ItemTemplate.CreateContent();
+        list.AddLogicalChild(row);
+        row.BindingContext = item;
+        return row;
+    });
+
+    /// <summary>
+    /// A tap on an interactive grid, as the Android click listener gives it.
+    /// </summary>
+    public Task Tap(InteractiveGrid grid) => OnMain(() =>
+        typeof(InteractiveGrid).GetMethod("ExecuteTapInteraction", BindingFlags.Static | BindingFlags.NonPublic)!.Invoke(null, [grid]));
+
+    /// <summary>
+    /// A tap on the named view's tap gesture, as the platform gives it.
+    /// </summary>
+    public Task TapOn(Element page, string name) => OnMain(() =>
+    {
+        var view = page.FindByName<View>(name);
+        var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().Single();
+        return typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, [view, null]);
+    });
+
+    /// <summary>
+    /// The texts of the snackbars shown since this session started.
+    /// </summary>
+    public List<string> Snackbars { get; } = new();
+
+    /// <summary>
+    /// Shows another tab of the Shell's current item.
+    /// </summary>
+    public Task<TPage> ShowTab<TPage>(int index) where TPage : Page
+    {
+        OnMain(() =>
+        {
+            var item = ((Shell)Host.Window.Page!).CurrentItem;
+            item.CurrentItem = item.Items[index];
+            return true;
+        });
+        return WaitForPage<TPage>();
+    }
 
     /// <summary>
     /// Signs in through the sign-in page and waits for the first page of instruments.

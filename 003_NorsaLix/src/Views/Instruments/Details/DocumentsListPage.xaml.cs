@@ -54,9 +54,8 @@ public partial class DocumentsListPage : ContentPage
             // Item index 0 with group index -1 scrolls to the first item of an ungrouped list.
             documentsCollectionView.ScrollTo(0, -1, animate: true);
         };
-
-        // Load collection
-        DocumentsVM.LoadMore();
+        // The view model loads the first page itself; asking for the next one now would run
+        // beside that load and could lose or repeat a page.
     }
 
     private async void DocumentCreateTapped(object sender, HeaderItemTappedEventArgs __)

@@ -122,7 +122,7 @@ public partial class InterventionsListPage
     #region Private methods
 
     /// <summary>
-    ///     Scrolls back to the top once the first batch of interventions is loaded, then starts loading.
+    ///     Scrolls back to the top once the first batch of interventions is loaded; the view model loads the batches.
     /// </summary>
     private void
         InitCollection()
@@ -132,9 +132,8 @@ public partial class InterventionsListPage
         InterventionsVM.FirstBatchItemLoaded +=
             () =>
                 instrumentsCollectionView.ScrollTo(0);
-        // Starts the first page load at construction; later pages come from the collection's
+        // The view model loads the first page itself; later pages come from the collection's
         // remaining-items threshold.
-        InterventionsVM.LoadMore();
     }
 
     /// <summary>

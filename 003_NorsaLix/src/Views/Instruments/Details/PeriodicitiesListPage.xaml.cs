@@ -36,6 +36,7 @@ public partial class PeriodicitiesListPage : ContentPage
 			// Index 0 brings the list back to its first item after the first batch arrives.
 			periodicitiesCollectionView.ScrollTo(0, -1);
 		};
-		PeriodicitiesVM.LoadMore();
+		// The view model loads the first page itself; asking for the next one now would run beside
+		// that load and could lose or repeat a page.
 	}
 }
