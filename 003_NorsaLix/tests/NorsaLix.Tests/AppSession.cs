@@ -3,6 +3,7 @@ using System.Reflection;
 using AndroidHost;
 using CommunityToolkit.Maui.Alerts;
 using NorsaLix.Views;
+using NorsaLix.Views.Custom.BottomSheet;
 using NorsaLix.Views.Custom.InteractiveGrid;
 using NorsaLix.Views.Instruments;
 
@@ -87,11 +88,25 @@ public sealed class AppSession
     /// <summary>
     /// A tap on the named view's tap gesture, as the platform gives it.
     /// </summary>
-    public Task TapOn(Element page, string name) => OnMain(() =>
+    public Task TapOn(Element page, string name) => TapOn(page.FindByName<View>(name));
+
+    /// <summary>
+    /// A tap on the view, or on the first view inside it that takes taps.
+    /// </summary>
+    public Task TapOn(View view) => OnMain(() =>
     {
-        var view = page.FindByName<View>(name);
-        var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().Single();
-        return typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, [view, null]);
+        var target = new[] { view }.Concat(Screen.Find<View>(view)).First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any());
+        var tap = target.GestureRecognizers.OfType<TapGestureRecognizer>().First();
+        return typeof(TapGestureRecognizer).GetMethod("SendTapped", BindingFlags.Instance | BindingFlags.NonPublic)!.Invoke(tap, [target, null]);
+    });
+
+    /// <summary>
+    /// Opens the bottom sheet inside the view and chooses the entry with that text.
+    /// </summary>
+    public Task ChooseInSheet(Element view, string choice) => OnMain(async () =>
+    {
+        Host.Settings.ActionSheetAnswer = _ => choice;
+        await Screen.Find<BottomSheet>(view).Single().Open();
     });
 
     /// <summary>

@@ -1,6 +1,5 @@
 using NorsaLix.Models.Instruments.Filters;
 using NorsaLix.Resources.Strings;
-using NorsaLix.Views.Custom.BottomSheet;
 using NorsaLix.Views.Instruments;
 using NorsaLix.Views.Instruments.Filters;
 
@@ -34,12 +33,6 @@ public class InstrumentsListTests
         Assert.False(vm.IsSelectionMode);
     }
 
-    private static Task ChooseInFilterSheet(AppSession app, InstrumentsListPage list, string choice) => app.OnMain(async () =>
-    {
-        app.Host.Settings.ActionSheetAnswer = _ => choice;
-        await AndroidHost.Screen.Find<BottomSheet>(list).Single().Open();
-    });
-
     [Fact]
     public async Task A_filter_chosen_on_its_page_narrows_the_list_shows_a_chip_and_is_kept_across_starts()
     {
@@ -48,7 +41,7 @@ public class InstrumentsListTests
         var app = await AppSession.Start(dataFolder);
         var list = await app.SignIn();
 
-        await ChooseInFilterSheet(app, list, AppResources.Filters_UsageStatus);
+        await app.ChooseInSheet(list, AppResources.Filters_UsageStatus);
         var filtersPage = await app.WaitForPage<InstrumentsFiltersPage>();
         var filters = filtersPage.InstrumentPropertyFiltersVM;
         var inUse = await app.WaitFor(() => filters.Items.FirstOrDefault(f => f.Item.Value == "In use"));
@@ -68,7 +61,7 @@ public class InstrumentsListTests
         var restartedList = await restarted.WaitForList();
         Assert.Equal(12, restartedList.InstrumentsVM.Items.Count);
 
-        await ChooseInFilterSheet(restarted, restartedList, AppResources.InstrumentsListPage_RemoveFiltersButton);
+        await restarted.ChooseInSheet(restartedList, AppResources.InstrumentsListPage_RemoveFiltersButton);
         await restarted.WaitFor(() => restartedList.InstrumentsVM.Items.Count == 20 ? restartedList : null);
         Assert.Empty(restartedList.InstrumentClearFiltersVM.CurrentFilters);
     }

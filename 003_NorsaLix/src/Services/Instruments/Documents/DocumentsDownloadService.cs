@@ -31,9 +31,8 @@ public class DocumentsDownloadService : IDocumentsDownloadService
     public async Task<string> DownloadDocument(string documentId, string filename)
     {
         var response = await _httpClient.GetAsync($"/documents/{documentId}/content");
-        // Only a StreamContent body is accepted; any other content type ends in
-        // InvalidOperationException.
-        var responseContent = (response.Content as StreamContent) ?? throw new InvalidOperationException("Could not get document content.");
+        // The body is read whatever the type of its content: the HTTP handler in use decides it.
+        var responseContent = response.Content;
         var destinationFile = _getDlPath.GetDownloadFullPath(filename);
         // File.Create overwrites an existing file of the same name at the destination.
         using var fs = File.Create(destinationFile);
