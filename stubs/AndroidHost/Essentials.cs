@@ -121,8 +121,11 @@ public sealed class HostMediaPicker(HostSettings settings) : IMediaPicker
 {
     public bool IsCaptureSupported => true;
 
+    // The picture's type follows its file's extension, as a camera's file does.
     public Task<FileResult?> CapturePhotoAsync(MediaPickerOptions? options = null) =>
-        Task.FromResult(settings.PhotoFile is { } photo && File.Exists(photo) ? new FileResult(photo) : null);
+        Task.FromResult(settings.PhotoFile is { } photo && File.Exists(photo)
+            ? HostFileResult.Create(photo, Path.GetExtension(photo).ToLowerInvariant() switch { ".png" => "image/png", ".jpg" or ".jpeg" => "image/jpeg", _ => "application/octet-stream" })
+            : null);
 
     public Task<FileResult?> PickPhotoAsync(MediaPickerOptions? options = null) => CapturePhotoAsync(options);
 

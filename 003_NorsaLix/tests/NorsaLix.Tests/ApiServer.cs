@@ -10,14 +10,23 @@ public static class ApiServer
 {
     private static Process? _process;
 
+    /// <summary>The stand-in's source folder.</summary>
+    public static string Folder
+    {
+        get
+        {
+            var root = AppContext.BaseDirectory;
+            while (!Directory.Exists(Path.Combine(root, "stubs")))
+                root = Path.GetDirectoryName(root)!;
+            return Path.Combine(root, "stubs", "NorsaLixApi");
+        }
+    }
+
     public static async Task StartFresh()
     {
         Stop();
         var configuration = Path.GetFileName(Path.GetDirectoryName(AppContext.BaseDirectory.TrimEnd('/'))!);
-        var root = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(root, "stubs")))
-            root = Path.GetDirectoryName(root)!;
-        var output = Path.Combine(root, "stubs", "NorsaLixApi", "bin", configuration, "net10.0");
+        var output = Path.Combine(Folder, "bin", configuration, "net10.0");
         _process = Process.Start(new ProcessStartInfo("dotnet", Path.Combine(output, "NorsaLixApi.dll"))
         {
             WorkingDirectory = output,
