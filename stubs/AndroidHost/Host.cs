@@ -12,6 +12,7 @@ using Microsoft.Maui.Controls.Internals;
 using NorsaLix;
 using NorsaLix.Services.Device;
 using NorsaLix.Services.ExternalStorage;
+using NorsaLix.Views.Custom.NativeCameraView;
 
 namespace AndroidHost;
 
@@ -19,6 +20,9 @@ public sealed class HostSettings
 {
     /// <summary>The picture the camera takes for the media picker.</summary>
     public string? PhotoFile { get; set; } = Environment.GetEnvironmentVariable("NORSALIX_PHOTO");
+
+    /// <summary>The image file the camera sees.</summary>
+    public string? CameraImageFile { get; set; } = Environment.GetEnvironmentVariable("NORSALIX_CAMERA_IMAGE");
 
     /// <summary>The alert's answer: its accept button unless this says otherwise.</summary>
     public Func<AlertArguments, bool>? AlertAnswer { get; set; }
@@ -67,6 +71,8 @@ public sealed class Host
             builder.Services.AddTransient<IGetDeviceInfo, HostGetDeviceInfo>();
             builder.Services.AddScoped<IGetDownloadFullPath>(_ => new HostGetDownloadFullPath(Path.Combine(DataFolder, "Download")));
             builder.Services.AddSingleton(AlertAnswerer.SubscriptionType, AlertAnswerer.Create(this));
+            builder.Services.AddSingleton(Settings);
+            builder.ConfigureMauiHandlers(h => h.AddHandler<INativeCameraView, HostCameraHandler>());
         });
 
         CommunityToolkit.Maui.Alerts.Snackbar.Shown += (snackbar, _) => Show($"[snackbar] {((ISnackbar)snackbar!).Text}");
@@ -95,6 +101,8 @@ public sealed class Host
         IElementHandler handler = element switch
         {
             Microsoft.Maui.Controls.Window => new PlainWindowHandler(),
+            // The camera view takes the handler registered for it.
+            INativeCameraView => context.Handlers.GetHandler(typeof(INativeCameraView))!,
             IView => new PlainViewHandler(),
             _ => new PlainElementHandler(),
         };
@@ -102,11 +110,13 @@ public sealed class Host
         element.Handler = handler;
     }
 
+    // Children first: on Android a view's content has its handlers by the time the view's own
+    // HandlerChanged is raised.
     private void AttachTree(Element element)
     {
-        Attach(element, _windowContext);
         foreach (var child in ((IVisualTreeElement)element).GetVisualChildren().OfType<Element>())
             AttachTree(child);
+        Attach(element, _windowContext);
     }
 
     private void ShowPage(Page? page)

@@ -42,7 +42,8 @@ public partial class ScannerPage : ResultModalPage<string>
 		InitializeComponent();
 		InitializeScannerViewModel();
 
-		header.BackCommand = _navigationVM.CloseScannerPageCommand;
+		// Closing through the page, as back does, so that whoever waits for the page is told.
+		header.BackCommand = new Command(() => Close(false));
 	}
 
 	protected override void InitializeServices(IServiceProvider servicesProvider)
