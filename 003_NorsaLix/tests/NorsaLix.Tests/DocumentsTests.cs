@@ -52,15 +52,14 @@ public class DocumentsTests
         CommunityToolkit.Maui.Alerts.Snackbar? undo = null;
         CommunityToolkit.Maui.Alerts.Snackbar.Shown += (s, _) => undo = (CommunityToolkit.Maui.Alerts.Snackbar)s!;
         await app.ChooseInSheet(await Row(app, page, "Gauge front"), AppResources.InstrumentsDocumentPage_Delete);
-        Assert.DoesNotContain(page.DocumentsVM.Items, d => d.Title == "Gauge front");
+        Assert.False(await app.OnMain(() => page.DocumentsVM.Items.Any(d => d.Title == "Gauge front")));
         await app.WaitFor(() => undo);
         await app.OnMain(() => { undo!.Action!(); return true; });
         await Row(app, page, "Gauge front");
         await app.ChooseInSheet(await Row(app, page, "Gauge front"), AppResources.InstrumentsDocumentPage_Delete);
         await Task.Delay(TimeSpan.FromSeconds(6));
         await app.OnMain(() => page.DocumentsVM.Refresh());
-        Assert.DoesNotContain(page.DocumentsVM.Items, d => d.Title == "Gauge front");
-        Assert.Contains(page.DocumentsVM.Items, d => d.Title == "Photo 1");
+        Assert.Equal(["Photo 1"], await app.OnMain(() => page.DocumentsVM.Items.Select(d => d.Title).ToList()));
     }
 
     [Fact]

@@ -65,19 +65,19 @@ public class InterventionsTests
         CommunityToolkit.Maui.Alerts.Snackbar? undo = null;
         CommunityToolkit.Maui.Alerts.Snackbar.Shown += (s, _) => undo = (CommunityToolkit.Maui.Alerts.Snackbar)s!;
         await app.ChooseInSheet(await Row(app, page, "Cleaning"), AppResources.InstrumentsInterventionPage_Delete);
-        Assert.DoesNotContain(page.InterventionsVM.Items, i => i.Name == "Cleaning");
+        Assert.False(await app.OnMain(() => page.InterventionsVM.Items.Any(i => i.Name == "Cleaning")));
         await app.WaitFor(() => undo);
         await app.OnMain(() => { undo!.Action!(); return true; });
         await app.WaitFor(() => page.InterventionsVM.Items.FirstOrDefault(i => i.Name == "Cleaning"));
         await Task.Delay(TimeSpan.FromSeconds(6));
         await app.OnMain(() => page.InterventionsVM.Refresh());
-        Assert.Contains(page.InterventionsVM.Items, i => i.Name == "Cleaning");
+        Assert.True(await app.OnMain(() => page.InterventionsVM.Items.Any(i => i.Name == "Cleaning")));
 
         // Without Cancel the server deletes it once the snackbar is gone.
         await app.ChooseInSheet(await Row(app, page, "Cleaning"), AppResources.InstrumentsInterventionPage_Delete);
         await Task.Delay(TimeSpan.FromSeconds(6));
         await app.OnMain(() => page.InterventionsVM.Refresh());
-        Assert.DoesNotContain(page.InterventionsVM.Items, i => i.Name == "Cleaning");
+        Assert.False(await app.OnMain(() => page.InterventionsVM.Items.Any(i => i.Name == "Cleaning")));
     }
 
     [Fact]
