@@ -6,7 +6,6 @@ namespace NorsaLix {
 	/// <summary>
 	///  A collection of resource identifiers.
 	/// </summary>
-	[System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "13.1.99.94")]
 	public partial class Resource {
 		
 		public partial class Dimension {

@@ -1,5 +1,6 @@
 using NorsaLix.Views.Custom.NativeCameraView.Models;
-using BarcodeFormat = Xamarin.Google.MLKit.Vision.Barcode.Common.BarcodeFormat;
+// The FORMAT_* constants stand on ML Kit's Barcode class.
+using BarcodeFormat = Xamarin.Google.MLKit.Vision.Barcode.Common.Barcode;
 
 namespace NorsaLix.Platforms.Android.Views.NativeCameraView.Barcode
 {
