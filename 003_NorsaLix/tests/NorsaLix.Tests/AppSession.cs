@@ -80,6 +80,15 @@ public sealed class AppSession
     });
 
     /// <summary>
+    /// The row of the first item that matches, in the page's list, once the item is there.
+    /// </summary>
+    public async Task<View> Row<T>(Page page, IEnumerable<T> items, Func<T, bool> match) where T : class
+    {
+        var item = await WaitFor(() => items.FirstOrDefault(match));
+        return await Row(await OnMain(() => Screen.Find<CollectionView>(page).First()), item);
+    }
+
+    /// <summary>
     /// A tap on an interactive grid, as the Android click listener gives it.
     /// </summary>
     public Task Tap(InteractiveGrid grid) => OnMain(() =>

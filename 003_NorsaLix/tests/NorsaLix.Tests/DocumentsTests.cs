@@ -10,11 +10,8 @@ namespace NorsaLix.Tests;
 
 public class DocumentsTests
 {
-    private static async Task<View> Row(AppSession app, DocumentsListPage page, string title)
-    {
-        var document = await app.WaitFor(() => page.DocumentsVM.Items.FirstOrDefault(d => d.Title == title));
-        return await app.Row(await app.OnMain(() => Screen.Find<CollectionView>(page).First()), document);
-    }
+    private static Task<View> Row(AppSession app, DocumentsListPage page, string title) =>
+        app.Row(page, page.DocumentsVM.Items, d => d.Title == title);
 
     [Fact]
     public async Task Documents_are_listed_added_renamed_deleted_with_undo_and_downloaded()

@@ -19,11 +19,8 @@ public class InterventionsTests
         return (app, page);
     }
 
-    private static async Task<View> Row(AppSession app, InterventionsListPage page, string name)
-    {
-        var intervention = await app.WaitFor(() => page.InterventionsVM.Items.FirstOrDefault(i => i.Name == name));
-        return await app.Row(await app.OnMain(() => Screen.Find<CollectionView>(page).First()), intervention);
-    }
+    private static Task<View> Row(AppSession app, InterventionsListPage page, string name) =>
+        app.Row(page, page.InterventionsVM.Items, i => i.Name == name);
 
     private static async Task<InterventionEditPage> Validate(AppSession app, InterventionEditPage edit, Action<InterventionEditPage> fill)
     {
