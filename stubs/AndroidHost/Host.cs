@@ -157,7 +157,7 @@ public sealed class Host
     /// Creates the page of the Shell's current content, as the Shell's Android renderer does when
     /// it shows it.
     /// </summary>
-    public void ShowShellContent(Shell shell)
+    private void ShowShellContent(Shell shell)
     {
         if (shell.CurrentItem?.CurrentItem?.CurrentItem is not IShellContentController content)
             return;

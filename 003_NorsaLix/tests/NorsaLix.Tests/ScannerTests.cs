@@ -58,4 +58,30 @@ public class ScannerTests
         Assert.False(isSuccess);
         Assert.Empty(app.Host.Window.Navigation.ModalStack);
     }
+
+    [Fact]
+    public async Task A_scan_matching_several_instruments_turns_the_filters_off_until_they_are_enabled_again()
+    {
+        await ApiServer.StartFresh();
+        var app = await AppSession.Start();
+        var list = await app.SignIn();
+        await app.OnMain(async () =>
+        {
+            var filter = new NorsaLix.Models.Instruments.Filters.InstrumentFilter { Property = NorsaLix.Models.Instruments.Filters.InstrumentFilterProperty.USAGE_STATUS, Value = "In use" };
+            await app.Services.GetRequiredService<NorsaLix.ViewModels.Instruments.Filters.InstrumentFiltersViewModel>().SetFiltersByProperty(filter.Property, [filter]);
+        });
+        app.Host.Settings.CameraImageFile = BarcodeImage(app.Host.DataFolder, "ACME");
+
+        await OpenScanner(app, list);
+
+        await app.WaitFor(() => !list.InstrumentsVM.ApplyFilters && list.InstrumentsVM.Items.Count == 16 ? list : null);
+        Assert.Contains(list.InstrumentsVM.Items, i => i.Item.UsageStatus != "In use");
+        await app.OnMain(() =>
+        {
+            ((IButtonController)Screen.Find<ImageButton>(list).Single(b => b.Source is FileImageSource { File: "filter_list_black" } && b.Parent is not NorsaLix.Views.Custom.BottomSheet.BottomSheet)).SendClicked();
+            return true;
+        });
+        await app.WaitFor(() => list.InstrumentsVM.ApplyFilters && !list.InstrumentsVM.IsRefreshing && list.InstrumentsVM.Items.Count < 16 ? list : null);
+        Assert.All(list.InstrumentsVM.Items, i => Assert.Equal(("ACME", "In use"), (i.Item.Code, i.Item.UsageStatus)));
+    }
 }
