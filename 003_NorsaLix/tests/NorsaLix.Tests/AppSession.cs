@@ -142,15 +142,19 @@ public sealed class AppSession
     /// </summary>
     public async Task<InstrumentsListPage> SignIn(string login = "j.martin")
     {
-        var page = await WaitForPage<ConnectionPage>();
-        await OnMain(async () =>
-        {
-            page.ConnectionVM.Login = login;
-            page.ConnectionVM.Password = "Password1!";
-            await page.ConnectionVM.ConnectCommand.ExecuteAsync(null);
-        });
+        await Connect(await WaitForPage<ConnectionPage>(), login, "Password1!");
         return await WaitForList();
     }
+
+    /// <summary>
+    /// Types the login and password on the sign-in page and runs its connect command.
+    /// </summary>
+    public Task Connect(ConnectionPage page, string login, string password) => OnMain(async () =>
+    {
+        page.ConnectionVM.Login = login;
+        page.ConnectionVM.Password = password;
+        await page.ConnectionVM.ConnectCommand.ExecuteAsync(null);
+    });
 
     /// <summary>
     /// Waits for the instruments list to show, once it has loaded.

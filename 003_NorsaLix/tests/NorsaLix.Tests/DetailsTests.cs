@@ -1,4 +1,3 @@
-using System.Reflection;
 using AndroidHost;
 using Microsoft.Extensions.DependencyInjection;
 using NorsaLix.Services.Instruments;
@@ -110,7 +109,7 @@ public class DetailsTests
         var instrument = await app.OnMain(() => app.Services.GetRequiredService<IInstrumentsService>().GetInstrumentById(id));
 
         Assert.False(await app.OnMain(() => app.Services.GetRequiredService<InstrumentEditNavigationViewModel>().OpenInstrumentEditPageAndWait(instrument)));
-        var expected = ((string)typeof(AppResources).GetProperty(message, BindingFlags.Static | BindingFlags.NonPublic)!.GetValue(null)!).Replace("{0}", instrument.Identification);
+        var expected = AppResources.ResourceManager.GetString(message)!.Replace("{0}", instrument.Identification);
         await app.WaitFor(() => app.Snackbars.Contains(expected) ? expected : null);
         Assert.Empty(app.Host.Window.Navigation.ModalStack);
     }

@@ -1,4 +1,3 @@
-using System.Reflection;
 using NorsaLix.Resources.Strings;
 using NorsaLix.Views;
 using NorsaLix.Views.Instruments;
@@ -13,13 +12,6 @@ public class SignInTests
         return (app, await app.WaitForPage<ConnectionPage>());
     }
 
-    private static Task SignIn(AppSession app, ConnectionPage page, string login, string password) => app.OnMain(async () =>
-    {
-        page.ConnectionVM.Login = login;
-        page.ConnectionVM.Password = password;
-        await page.ConnectionVM.ConnectCommand.ExecuteAsync(null);
-    });
-
     [Theory]
     [InlineData("j.martin", "Aucun appareil utilisateur")]
     [InlineData("p.durand", "Un autre appareil utilisateur 'Paul's phone'")]
@@ -28,7 +20,7 @@ public class SignInTests
         await ApiServer.StartFresh();
         var (app, page) = await StartOnSignIn();
 
-        await SignIn(app, page, login, "Password1!");
+        await app.Connect(page, login, "Password1!");
 
         var list = await app.WaitForPage<InstrumentsListPage>();
         await app.WaitFor(() => list.InstrumentsVM.Items.Count == 20 ? list : null);
@@ -47,9 +39,9 @@ public class SignInTests
         await ApiServer.StartFresh();
         var (app, page) = await StartOnSignIn();
 
-        await SignIn(app, page, login, password);
+        await app.Connect(page, login, password);
 
-        Assert.Equal(typeof(AppResources).GetProperty(message, BindingFlags.Static | BindingFlags.NonPublic)!.GetValue(null), await app.OnMain(() => page.ConnectionVM.Result));
+        Assert.Equal(AppResources.ResourceManager.GetString(message), await app.OnMain(() => page.ConnectionVM.Result));
         Assert.Same(page, await app.OnMain(() => app.Host.CurrentPage));
     }
 
@@ -59,7 +51,7 @@ public class SignInTests
         await ApiServer.StartFresh();
         var dataFolder = AppSession.NewDataFolder();
         var (first, page) = await StartOnSignIn(dataFolder);
-        await SignIn(first, page, "j.martin", "Password1!");
+        await first.Connect(page, "j.martin", "Password1!");
         await first.WaitForPage<InstrumentsListPage>();
 
         // A new start with the saved refresh token goes straight to the instruments.
