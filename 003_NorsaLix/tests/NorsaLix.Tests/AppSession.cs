@@ -95,6 +95,12 @@ public sealed class AppSession
         typeof(InteractiveGrid).GetMethod("ExecuteTapInteraction", BindingFlags.Static | BindingFlags.NonPublic)!.Invoke(null, [grid]));
 
     /// <summary>
+    /// A long press on an interactive grid, as the Android long-click listener gives it.
+    /// </summary>
+    public Task LongPress(InteractiveGrid grid) => OnMain(() =>
+        typeof(InteractiveGrid).GetMethod("ExecuteLongPressInteraction", BindingFlags.Static | BindingFlags.NonPublic)!.Invoke(null, [grid]));
+
+    /// <summary>
     /// A tap on the named view's tap gesture, as the platform gives it.
     /// </summary>
     public Task TapOn(Element page, string name) => TapOn(page.FindByName<View>(name));

@@ -1,5 +1,7 @@
+using AndroidHost;
 using NorsaLix.Models.Instruments.Filters;
 using NorsaLix.Resources.Strings;
+using NorsaLix.Views.Custom.InteractiveGrid;
 using NorsaLix.Views.Instruments;
 using NorsaLix.Views.Instruments.Filters;
 
@@ -27,8 +29,14 @@ public class InstrumentsListTests
         list = await app.WaitFor(() => vm.Items.Count is > 0 and < 20 ? list : null);
         Assert.All(vm.Items, i => Assert.Equal("Caliper", i.Item.Designation));
 
-        await app.OnMain(() => vm.EnterSelectionModeCommand.ExecuteAsync(vm.Items[0]));
-        Assert.Equal(1, vm.SelectedItemsCount);
+        // A long press on a row starts selection mode; a tap on another row then adds it.
+        var rows = new[] { (InteractiveGrid)await app.Row(list, vm.Items, i => i == vm.Items[0]), (InteractiveGrid)await app.Row(list, vm.Items, i => i == vm.Items[1]) };
+        await app.LongPress(rows[0]);
+        Assert.Contains(string.Format(AppResources.InstrumentsListPage_SelectedCount, 1), await app.OnMain(() => Screen.Describe(list)));
+        await app.Tap(rows[1]);
+        Assert.Equal(2, vm.SelectedItemsCount);
+        Assert.IsType<InstrumentsListPage>(app.Host.CurrentPage);
+        Assert.All(rows, row => Assert.True(Screen.Find<Image>(row).Single(i => i.Source is FileImageSource { File: "check_circle_black" }).IsVisible));
         Assert.True(await app.OnMain(() => list.SendBackButtonPressed()));
         Assert.False(vm.IsSelectionMode);
     }

@@ -1,6 +1,7 @@
 using AndroidHost;
 using NorsaLix.Models.Instruments.Interventions;
 using NorsaLix.Resources.Strings;
+using NorsaLix.Views.Custom.InteractiveGrid;
 using NorsaLix.Views.Instruments.Details;
 using NorsaLix.Views.Instruments.Details.Interventions;
 
@@ -99,11 +100,8 @@ public class InterventionsTests
         var app = await AppSession.Start();
         var list = await app.SignIn();
         var selected = new[] { list.InstrumentsVM.Items[0], list.InstrumentsVM.Items[2] };
-        await app.OnMain(async () =>
-        {
-            await list.InstrumentsVM.EnterSelectionModeCommand.ExecuteAsync(selected[0]);
-            list.InstrumentsVM.UpdateIsSelected(selected[1]);
-        });
+        await app.LongPress((InteractiveGrid)await app.Row(list, selected, i => i == selected[0]));
+        await app.Tap((InteractiveGrid)await app.Row(list, selected, i => i == selected[1]));
 
         var createButton = await app.OnMain(() => Screen.Find<Image>(list).Single(i => i.Source is FileImageSource { File: "more_time_black" }));
         await app.TapOn(createButton);
