@@ -121,8 +121,10 @@ public sealed class HostMediaPicker(HostSettings settings) : IMediaPicker
 {
     public bool IsCaptureSupported => true;
 
-    // The picture's type follows its file's extension, as a camera's file does.
+    // The picture's type follows its file's extension, as a camera's file does. A refused camera
+    // permission throws, as MAUI's Android media picker does.
     public Task<FileResult?> CapturePhotoAsync(MediaPickerOptions? options = null) =>
+        settings.CameraPermissionDenied ? Task.FromException<FileResult?>(new PermissionException("Camera permission was denied.")) :
         Task.FromResult(settings.PhotoFile is { } photo && File.Exists(photo)
             ? HostFileResult.Create(photo, Path.GetExtension(photo).ToLowerInvariant() switch { ".png" => "image/png", ".jpg" or ".jpeg" => "image/jpeg", _ => "application/octet-stream" })
             : null);

@@ -21,6 +21,9 @@ public sealed class HostSettings
     /// <summary>The picture the camera takes for the media picker.</summary>
     public string? PhotoFile { get; set; } = Environment.GetEnvironmentVariable("NORSALIX_PHOTO");
 
+    /// <summary>Whether the user refuses the app the camera, as Android's permission prompt lets them.</summary>
+    public bool CameraPermissionDenied { get; set; }
+
     /// <summary>The image file the camera sees.</summary>
     public string? CameraImageFile { get; set; } = Environment.GetEnvironmentVariable("NORSALIX_CAMERA_IMAGE");
 

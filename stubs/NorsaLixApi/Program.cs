@@ -27,7 +27,9 @@ app.Use(async (context, next) =>
 
 app.MapPost("/token", async (HttpRequest request) =>
 {
-    // The app sends a form body as text/plain, so the body is parsed whatever its type.
+    // As a standard token endpoint, it reads the grant from a form body only.
+    if (!request.HasFormContentType)
+        return Results.BadRequest(new { error = "invalid_request" });
     var form = Query.Parse(await new StreamReader(request.Body).ReadToEndAsync(), formEncoded: true);
     return tokens.Grant(form, store);
 });

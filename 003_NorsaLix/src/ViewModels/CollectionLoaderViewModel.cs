@@ -6,9 +6,15 @@ namespace NorsaLix.ViewModels
 {
     public abstract partial class CollectionLoaderViewModel<T> : BaseViewModel where T : class
     {
+        /// <summary>
+        /// Both flags re-query the commands' CanExecute, so controls such as the RefreshView stop
+        /// offering a load while another runs.
+        /// </summary>
         [ObservableProperty]
+        [NotifyCanExecuteChangedFor(nameof(LoadMoreCommand), nameof(RefreshCommand), nameof(ClearCommand))]
         private bool isLoading;
         [ObservableProperty]
+        [NotifyCanExecuteChangedFor(nameof(LoadMoreCommand), nameof(RefreshCommand), nameof(ClearCommand))]
         private bool isRefreshing;
         /// <summary>
         /// Set after each successful page; a page shorter than PAGE_SIZE means no further pages,
@@ -63,6 +69,7 @@ namespace NorsaLix.ViewModels
         {
             Items.Clear();
             currentPage = 0;
+            hasReachedEnd = false;
         }
         private bool CanClear()
         {
@@ -77,13 +84,15 @@ namespace NorsaLix.ViewModels
         {
             // Page is advanced before the request; for example, after page 3, LoadMore requests
             // page 4.
+            var previousPage = currentPage;
             currentPage = canClear ? 1 : currentPage + 1;
             var result = await ExecuteAsync(() => GetItems(currentPage, PAGE_SIZE));
             if (!result.IsSuccess)
             {
                 IsLoading = false;
-                // Undoes the advance so a retry asks for the same page again.
-                currentPage--;
+                // Undoes the advance, so a retry asks for the same page again and a failed
+                // refresh leaves the next LoadMore after the items still shown.
+                currentPage = previousPage;
                 return;
             }
             if (canClear)
@@ -159,7 +168,8 @@ namespace NorsaLix.ViewModels
             else
             {
                 selectableVM.IsSelected = false;
-                selectedItemsVM.Remove(selectableVM);
+                // Removed by item: a selection restored by value is tracked by another wrapper.
+                selectedItemsVM.RemoveAll(vm => vm.Item.Equals(selectableVM.Item));
                 SelectedItems.Remove(selectableVM.Item);
             }
             SelectedItemsCount = selectedItemsVM.Count;
@@ -205,7 +215,8 @@ namespace NorsaLix.ViewModels
         }
         protected void ClearSelectedItems()
         {
-            foreach (var vm in selectedItemsVM)
+            // The shown wrappers too: those restored by value are not the tracked ones.
+            foreach (var vm in selectedItemsVM.Concat(Items))
             {
                 vm.IsSelected = false;
             }

@@ -50,7 +50,8 @@ public static class ApiServer
         throw new TimeoutException("The API stand-in did not start.");
     }
 
-    private static void Stop()
+    /// <summary>Stops the stand-in, as a server out of reach.</summary>
+    public static void Stop()
     {
         if (_process is { HasExited: false })
         {

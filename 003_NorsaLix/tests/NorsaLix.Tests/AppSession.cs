@@ -116,6 +116,12 @@ public sealed class AppSession
     });
 
     /// <summary>
+    /// A tap on the view of the page whose tap gesture runs the command.
+    /// </summary>
+    public async Task TapOn(Element page, System.Windows.Input.ICommand command) =>
+        await TapOn(await OnMain(() => Screen.Find<View>(page).First(v => v.GestureRecognizers.OfType<TapGestureRecognizer>().Any(t => t.Command == command))));
+
+    /// <summary>
     /// Opens the bottom sheet inside the view and chooses the entry with that text.
     /// </summary>
     public Task ChooseInSheet(Element view, string choice) => OnMain(async () =>

@@ -86,6 +86,23 @@ public class DetailsTests
         await app.TapOn(select, "validateFrame");
         await app.WaitFor(() => edit.InstrumentEditVM.UsageStatus == "Stored" ? edit : null);
 
+        // A manufacturer holding "&" gives its own references.
+        await app.TapOn(edit, edit.InstrumentEditVM.OpenManufacturerReferenceEditionCommand);
+        var references = await app.WaitForPage<SelectFieldPage>();
+        await app.WaitFor(() => references.PossibleValuesVM.Items is ["STA-MIC-1", "STA-MIC-2"] ? references : null);
+        await app.OnMain(() => references.SendBackButtonPressed());
+        await app.WaitFor(() => edit.InstrumentEditVM.IsBusy ? null : edit);
+
+        // Back right after validate closes the comment page once, with the typed comment.
+        await app.TapOn(edit, edit.InstrumentEditVM.OpenCommentEditionCommand);
+        var comment = await app.WaitForPage<FreeFieldPage>();
+        await app.OnMain(() => comment.Value = "Checked");
+        var validated = app.TapOn(comment, "validateFrame");
+        await app.OnMain(() => comment.SendBackButtonPressed());
+        await validated;
+        await app.WaitFor(() => edit.InstrumentEditVM.Comment == "Checked" && !edit.InstrumentEditVM.IsBusy ? edit : null);
+        Assert.Same(edit, await app.OnMain(() => app.Host.CurrentPage));
+
         // An empty required field: the server refuses it, the page stays with the field's message.
         await app.OnMain(() => edit.InstrumentEditVM.Manager = "");
         await app.TapOn(edit, "validateUpdateFrame");

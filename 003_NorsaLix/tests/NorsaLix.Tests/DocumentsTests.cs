@@ -23,6 +23,12 @@ public class DocumentsTests
         var page = await app.ShowTab<DocumentsListPage>(3);
         await app.WaitFor(() => page.DocumentsVM.Items.FirstOrDefault(d => d.Title == "Photo 1" && d.HasThumbnail && d.Thumbnail is not null));
 
+        // A refused camera shows its error and leaves adding possible.
+        app.Host.Settings.CameraPermissionDenied = true;
+        await DetailsTests.TapHeaderItem(app, page, "add_a_photo_black");
+        await app.WaitFor(() => app.Snackbars.FirstOrDefault(s => s == AppResources.Errors_Other));
+        app.Host.Settings.CameraPermissionDenied = false;
+
         // A photo from the camera, titled on the free field page.
         var photo = Path.Combine(app.Host.DataFolder, "camera.png");
         File.Copy(Path.Combine(ApiServer.Folder, "seed-files", "photo.png"), photo);

@@ -13,9 +13,9 @@ public class InstrumentFiltersQueryTests
         filters.Designations.Add(new InstrumentFilter { Property = InstrumentFilterProperty.DESIGNATION, Value = "Gauge" });
         filters.UsageStatus.Add(new InstrumentFilter { Property = InstrumentFilterProperty.USAGE_STATUS, Value = "U" });
 
-        Assert.Equal("&search=\"CAL-001\"&designation=Caliper&designation=Gauge&usageStatus=U",
+        Assert.Equal("&search=%22CAL-001%22&designation=Caliper&designation=Gauge&usageStatus=U",
             InstrumentFiltersParametersQueryHelper.GetCurrentFiltersQueryParameters(filters));
-        Assert.Equal("&search=\"CAL-001\"&usageStatus=U",
+        Assert.Equal("&search=%22CAL-001%22&usageStatus=U",
             InstrumentFiltersParametersQueryHelper.GetCurrentFiltersQueryParameters(filters, InstrumentFilterProperty.DESIGNATION));
     }
 }

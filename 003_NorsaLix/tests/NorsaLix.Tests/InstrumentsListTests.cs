@@ -17,7 +17,15 @@ public class InstrumentsListTests
         var list = await app.SignIn();
         var vm = list.InstrumentsVM;
 
-        await app.OnMain(() => vm.LoadMoreCommand.ExecuteAsync(null));
+        // Scrolling near the end loads the next page; while it loads, a pull to refresh is refused.
+        var (collection, refreshView) = await app.OnMain(() => (Screen.Find<CollectionView>(list).Single(), Screen.Find<RefreshView>(list).Single()));
+        Assert.False(await app.OnMain(() =>
+        {
+            collection.RemainingItemsThresholdReachedCommand.Execute(null);
+            ((IRefreshView)refreshView).IsRefreshing = true;
+            return refreshView.IsRefreshing;
+        }));
+        await app.WaitFor(() => vm.IsLoading ? null : list);
         Assert.Equal(40, await app.OnMain(() => vm.Items.Count));
         Assert.Equal(vm.Items.Count, vm.Items.Select(i => i.Item.Id).Distinct().Count());
 
@@ -28,6 +36,15 @@ public class InstrumentsListTests
         });
         list = await app.WaitFor(() => vm.Items.Count is > 0 and < 20 ? list : null);
         Assert.All(vm.Items, i => Assert.Equal("Caliper", i.Item.Designation));
+
+        // A client code holding "&" is searched for whole: its 16 instruments.
+        await app.OnMain(async () =>
+        {
+            list.InstrumentGlobalFilterVM.Search = "R&D";
+            await list.InstrumentGlobalFilterVM.ApplySearchFilterCommand.ExecuteAsync(null);
+        });
+        list = await app.WaitFor(() => vm.Items.Count == 16 ? list : null);
+        Assert.All(vm.Items, i => Assert.Equal("R&D", i.Item.Code));
 
         // A long press on a row starts selection mode; a tap on another row then adds it.
         var rows = new[] { (InteractiveGrid)await app.Row(list, vm.Items, i => i == vm.Items[0]), (InteractiveGrid)await app.Row(list, vm.Items, i => i == vm.Items[1]) };
@@ -72,5 +89,17 @@ public class InstrumentsListTests
         await restarted.ChooseInSheet(restartedList, AppResources.InstrumentsListPage_RemoveFiltersButton);
         await restarted.WaitFor(() => restartedList.InstrumentsVM.Items.Count == 20 ? restartedList : null);
         Assert.Empty(restartedList.InstrumentClearFiltersVM.CurrentFilters);
+
+        // A value holding "&" filters by the whole value.
+        await restarted.ChooseInSheet(restartedList, AppResources.Filters_ClientCode);
+        filters = (await restarted.WaitForPage<InstrumentsFiltersPage>()).InstrumentPropertyFiltersVM;
+        var code = await restarted.WaitFor(() => filters.Items.FirstOrDefault(f => f.Item.Value == "R&D"));
+        await restarted.OnMain(async () =>
+        {
+            filters.UpdateIsSelected(code);
+            await filters.UpdateSelectedFiltersCommand.ExecuteAsync(null);
+        });
+        await restarted.WaitFor(() => restartedList.InstrumentsVM.Items.Count == 16 ? restartedList : null);
+        Assert.All(restartedList.InstrumentsVM.Items, i => Assert.Equal("R&D", i.Item.Code));
     }
 }

@@ -3,6 +3,7 @@ using NorsaLix.Models.Instruments.Interventions;
 using NorsaLix.Resources.Strings;
 using NorsaLix.Views.Custom.InteractiveGrid;
 using NorsaLix.Views.Instruments.Details;
+using NorsaLix.Views.Instruments.Details.Edit;
 using NorsaLix.Views.Instruments.Details.Interventions;
 
 namespace NorsaLix.Tests;
@@ -76,6 +77,39 @@ public class InterventionsTests
         await Task.Delay(TimeSpan.FromSeconds(6));
         await app.OnMain(() => page.InterventionsVM.Refresh());
         Assert.False(await app.OnMain(() => page.InterventionsVM.Items.Any(i => i.Name == "Cleaning")));
+    }
+
+    [Fact]
+    public async Task The_name_selector_searches_whole_names_and_reports_an_unreachable_server_as_a_network_issue()
+    {
+        var (app, page) = await OpenInterventions(4);
+        await DetailsTests.TapHeaderItem(app, page, "more_time_black");
+        var edit = await app.WaitForPage<InterventionEditPage>();
+        await app.WaitFor(() => edit.InterventionManagementVM?.Worker);
+
+        // A name holding "&" is searched for whole, not up to the "&".
+        await app.TapOn(edit, edit.InterventionManagementVM.OpenInterventionNameEditionCommand);
+        var select = await app.WaitForPage<SelectFieldPage>();
+        await app.WaitFor(() => select.PossibleValuesVM.Items.Count > 1 ? select : null);
+        await app.OnMain(() => select.PossibleValuesVM.Value = "Inspection & cleaning");
+        await app.WaitFor(() => select.PossibleValuesVM.Items is ["Inspection & cleaning"] ? select : null);
+
+        // Back twice, as a hurried user does, closes the selector only.
+        await app.OnMain(() => select.SendBackButtonPressed() && select.SendBackButtonPressed());
+        await app.WaitFor(() => edit.InterventionManagementVM.IsBusy ? null : edit);
+        Assert.Same(edit, await app.OnMain(() => app.Host.CurrentPage));
+
+        // A server out of reach is a network issue, with no other error, and the list stays empty.
+        ApiServer.Stop();
+        lock (app.Snackbars) app.Snackbars.Clear();
+        await app.TapOn(edit, edit.InterventionManagementVM.OpenInterventionNameEditionCommand);
+        select = await app.WaitForPage<SelectFieldPage>();
+        await app.WaitFor(() => app.Snackbars.Count > 0 && !select.PossibleValuesVM.IsRefreshing ? select : null);
+        await Task.Delay(500);
+        var shown = await app.OnMain(() => app.Snackbars.ToList());
+        Assert.NotEmpty(shown);
+        Assert.All(shown, s => Assert.Equal(AppResources.Errors_NetworkIssue, s));
+        Assert.Empty(select.PossibleValuesVM.Items);
     }
 
     [Fact]

@@ -46,6 +46,17 @@ public class SignInTests
     }
 
     [Fact]
+    public async Task Sign_in_with_the_server_out_of_reach_says_it_cannot_be_reached()
+    {
+        ApiServer.Stop();
+        var (app, page) = await StartOnSignIn();
+
+        await app.Connect(page, "j.martin", "Password1!");
+
+        Assert.Equal(AppResources.ConnectionPage_Error_CannotAccessAPI, await app.OnMain(() => page.ConnectionVM.Result));
+    }
+
+    [Fact]
     public async Task A_saved_session_signs_in_by_itself_and_a_refused_token_returns_to_sign_in()
     {
         await ApiServer.StartFresh();

@@ -82,7 +82,7 @@ namespace NorsaLix.Models.Instruments
                 && Supplier == other.Supplier
                 && PurchasePrice == other.PurchasePrice 
                 && PurchaseDate == other.PurchaseDate
-                && Permissions.Equals(other.Permissions)
+                && Equals(Permissions, other.Permissions)
                 && IsSigned == other.IsSigned)
             {
                 return true;

@@ -38,11 +38,11 @@ namespace NorsaLix.Models.Instruments
         public int RemainingValue => IsCalendarValue ? RemainingDays : RemainingNumber;
 
         /// <summary>
-        /// A null PeriodicityUnit throws here unless the unit is a calendar one, because Equals is
-        /// called on it directly.
+        /// A null PeriodicityUnit, like any unit other than a calendar one or uses, gives an empty
+        /// unit.
         /// </summary>
         public string RemainingValueUnit =>
-            IsCalendarValue ? "Days" : (PeriodicityUnit.Equals(PeriodicityUnitValues.USES) ? "Uses" : string.Empty);
+            IsCalendarValue ? "Days" : (PeriodicityUnitValues.USES.Equals(PeriodicityUnit) ? "Uses" : string.Empty);
 
         /// <summary>
         /// Share of the period already used, from 0 to 1; for example 100 days between LastDate and

@@ -60,6 +60,11 @@ namespace NorsaLix.Services.Client
             {
                 throw new APIServiceException(ExceptionReason.NetworkIssue);
             }
+            // HttpClient reports an unreachable server or a dropped connection this way.
+            catch (HttpRequestException)
+            {
+                throw new APIServiceException(ExceptionReason.NetworkIssue);
+            }
             catch (Exception)
             {
                 throw new APIServiceException(ExceptionReason.Other);

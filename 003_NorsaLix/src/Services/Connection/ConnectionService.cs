@@ -69,6 +69,11 @@ public class ConnectionService : IConnectionService
         {
             return ConnectionResult.CannotAccessAPI;
         }
+        // HttpClient reports an unreachable server this way.
+        catch (HttpRequestException)
+        {
+            return ConnectionResult.CannotAccessAPI;
+        }
         catch (Exception)
         {
             return ConnectionResult.Unknown;
@@ -78,9 +83,9 @@ public class ConnectionService : IConnectionService
     private HttpContent BuildConnectionMessage(string login, string password)
     {
         // Login and password are URL-encoded here; client values are already encoded in the
-        // constructor.
+        // constructor. The body is a form, as the token endpoint reads it.
         var content = $"grant_type=password&username={HttpUtility.UrlEncode(login)}&password={HttpUtility.UrlEncode(password)}&client_id={_clientId}&client_secret={_clientSecret}";
-        return new StringContent(content, Encoding.UTF8);
+        return new StringContent(content, Encoding.UTF8, "application/x-www-form-urlencoded");
     }
 
     private async Task<ConnectionResult> HandleOkResponse(HttpResponseMessage response)

@@ -17,9 +17,9 @@ public class InstrumentsManagementService : IInstrumentsManagementService
 
     public async Task<IEnumerable<InstrumentLocation>> GetLocations(string code, string searchValue, int pageNumber, int pageSize)
     {
-        // code is interpolated without escaping, unlike searchValue, so it must not contain
-        // characters such as '&', '=' or '#' that would split or end the query.
-        var url = $"/locations?code={code}&pageNumber={pageNumber}&pageSize={pageSize}";
+        // code is URL-encoded like searchValue, so characters such as '&', '=' or '#' stay part
+        // of it.
+        var url = $"/locations?code={Uri.EscapeDataString(code ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}";
         // A null, empty or whitespace-only search adds no search parameter at all, so the request
         // is not filtered by an empty string.
         if (!string.IsNullOrWhiteSpace(searchValue))
@@ -36,7 +36,7 @@ public class InstrumentsManagementService : IInstrumentsManagementService
     
     public async Task<IEnumerable<InstrumentManager>> GetManagers(string code, string searchValue, int pageNumber, int pageSize)
     {
-        var url = $"/managers?code={code}&pageNumber={pageNumber}&pageSize={pageSize}";
+        var url = $"/managers?code={Uri.EscapeDataString(code ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}";
         if (!string.IsNullOrWhiteSpace(searchValue))
             url += $"&search={Uri.EscapeDataString(searchValue)}";
 
@@ -48,7 +48,7 @@ public class InstrumentsManagementService : IInstrumentsManagementService
 
     public async Task<IEnumerable<InstrumentManufacturer>> GetManufacturers(string designation, string searchValue, int pageNumber, int pageSize)
     {
-        var url = $"/manufacturers?designation={designation}&pageNumber={pageNumber}&pageSize={pageSize}";
+        var url = $"/manufacturers?designation={Uri.EscapeDataString(designation ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}";
         if (!string.IsNullOrWhiteSpace(searchValue))
             url += $"&search={Uri.EscapeDataString(searchValue)}";
 
@@ -62,10 +62,10 @@ public class InstrumentsManagementService : IInstrumentsManagementService
         string type, string manufacturer,
         string searchValue, int pageNumber, int pageSize)
     {
-        // designation, type and manufacturer go into the query unescaped; any of them holding '&'
-        // or '=' would add or break parameters.
+        // designation, type and manufacturer are URL-encoded, so a name holding '&' or '=' stays
+        // one value.
         var url =
-            $"/manufacturer-references?designation={designation}&type={type}&manufacturer={manufacturer}&pageNumber={pageNumber}&pageSize={pageSize}";
+            $"/manufacturer-references?designation={Uri.EscapeDataString(designation ?? string.Empty)}&type={Uri.EscapeDataString(type ?? string.Empty)}&manufacturer={Uri.EscapeDataString(manufacturer ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}";
         if (!string.IsNullOrWhiteSpace(searchValue))
             url += $"&search={Uri.EscapeDataString(searchValue)}";
 

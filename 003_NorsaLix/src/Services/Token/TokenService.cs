@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text;
+using System.Web;
 using Microsoft.Extensions.Configuration;
 using NorsaLix.Dtos.Connection;
 using NorsaLix.Helpers;
@@ -161,9 +162,10 @@ namespace NorsaLix.Services.Token
 
         private HttpContent BuildRefreshMessage(string refreshToken)
         {
-            // Values are sent as form fields without URL encoding.
-            return new StringContent($"grant_type=refresh_token&refresh_token={refreshToken}" +
-                $"&client_id={_clientId}&client_secret={_clientSecret}", encoding: Encoding.UTF8);
+            // Values are sent as URL-encoded form fields, as the token endpoint reads them.
+            return new StringContent($"grant_type=refresh_token&refresh_token={HttpUtility.UrlEncode(refreshToken)}" +
+                $"&client_id={HttpUtility.UrlEncode(_clientId)}&client_secret={HttpUtility.UrlEncode(_clientSecret)}",
+                Encoding.UTF8, "application/x-www-form-urlencoded");
         }
 
         #endregion Methods

@@ -70,9 +70,9 @@ namespace NorsaLix.Services.UserDevices
 
                 // Request confirmation for device association replace.
                 DeviceDto? deviceToDisable = await SerializerHelper.Deserialize<DeviceDto>(await _httpClient.GetAsync($"/devices/{currentlyEnabledUserDevice.DeviceId}"));
-                // The next line dereferences deviceToDisable even when this is false.
+                // An empty answer requires no dissociation and gives no name.
                 result.DissociationData.RequireDissociation = deviceToDisable is not null;
-                result.DissociationData.DeviceToDissociateName = deviceToDisable!.ToDevice()!.Name;
+                result.DissociationData.DeviceToDissociateName = deviceToDisable?.ToDevice()?.Name;
                 result.DissociationData.UserDeviceToDissociateId = currentlyEnabledUserDevice.Id;
             }
             return result;
@@ -97,13 +97,17 @@ namespace NorsaLix.Services.UserDevices
             }
             catch (APIServiceException e)
             {
-                // Only NotFound leads to creating the phone record; other API errors leave device
-                // null.
+                // Only NotFound leads to creating the phone record; other API errors reach the
+                // caller, as there is no device to link.
                 if (e.Reason == ExceptionReason.NotFound)
                 {
                     // The device is new or new insert of the user device (unicity error).
                     // Create the new device.
                     device = await CreateUserDevice();
+                }
+                else
+                {
+                    throw;
                 }
             }
 

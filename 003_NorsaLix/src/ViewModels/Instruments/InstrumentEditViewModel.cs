@@ -100,7 +100,8 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetUsageStatuses(filter, pageNumber, pageSize));
 
-        var result = response.Result.Select(x => x.Name);
+        // A failed lookup has shown its error and gives an empty list.
+        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
 
         return result;
     }
@@ -127,7 +128,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetLocations(instrument.Code, filter, pageNumber, pageSize));
 
-        var result = response.Result.Select(x => x.Name);
+        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
 
         return result;
     }
@@ -151,14 +152,14 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetTemporaryLocations(instrument.Code, filter, pageNumber, pageSize));
 
-        var result = response.Result.Select(x => x.Name);
+        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
 
         return result;
     }
 
     // Manager
 
-    [RelayCommand]
+    [RelayCommand(CanExecute = nameof(IsNotBusy))]
     private async Task OpenManagerEdition()
     {
         IsBusy = true;
@@ -175,7 +176,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetManagers(instrument.Code, filter, pageNumber, pageSize));
 
-        var result = response.Result.Select(x => x.Name);
+        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
 
         return result;
     }
@@ -199,7 +200,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetStatuses(filter, pageNumber, pageSize));
 
-        var result = response.Result.Select(x => x.Name);
+        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
 
         return result;
     }
@@ -234,7 +235,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetManufacturers(instrument.Designation, filter, pageNumber, pageSize));
 
-        var result = response.Result.Select(x => x.Name);
+        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
 
         return result;
     }
@@ -260,7 +261,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
         // change only references of the new one are offered.
         var response = await ExecuteAsync(() => _managementService.GetManufacturerReferences(instrument.Designation, instrument.Type, Manufacturer, filter, pageNumber, pageSize));
 
-        var result = response.Result.Select(x => x.Name);
+        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
 
         return result;
     }

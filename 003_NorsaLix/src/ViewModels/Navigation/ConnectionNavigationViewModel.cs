@@ -27,8 +27,8 @@ namespace NorsaLix.ViewModels.Navigation
                 // main page.
                 await Task.Delay(100);
                 WeakReferenceMessenger.Default.Send(new BaseViewModelMessage(messageType));
-                // Released only after the message has been sent, so a concurrent call waits for
-                // the whole switch.
+                // Released only after the message has been sent, so a call made during the whole
+                // switch is served by it.
                 _semNav.Release();
             });
         }

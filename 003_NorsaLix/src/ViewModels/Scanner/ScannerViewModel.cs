@@ -173,14 +173,15 @@ public partial class ScannerViewModel : BaseViewModel
         ocrTimerStartTime = DateTime.Now;
         // Disposing any earlier timer keeps two timers from updating progress at once.
         ocrTimer?.Dispose();
-        // ocrtimer
-        ocrTimer = new Timer(UpdateOCR,
+        // ocrtimer: it ticks on a thread-pool thread and hands each tick to the UI thread.
+        ocrTimer = new Timer(_ => MainThread.BeginInvokeOnMainThread(() => UpdateOCR(null)),
                             null,
                             dueTime: 0,
                             period: OCR_TIMER_PERIOD_MILLIS);
     }
     /// <summary>
-    /// Runs on a thread-pool thread, not the UI thread.
+    /// Runs on the UI thread, which owns the camera view, the bound progress, the finish event's
+    /// handlers and the timer flag.
     /// </summary>
     private void UpdateOCR(object? state)
     {

@@ -20,11 +20,12 @@ namespace NorsaLix.Views.Custom
             {
                 // Old items are unbound before new ones are bound, so a Replace action leaves the
                 // replaced item without the context.
-                if (e.OldItems is IList<T> oldItems)
-                    RemoveBindings(oldItems);
+                // The event's lists are untyped, so their items are cast back to T.
+                if (e.OldItems is { } oldItems)
+                    RemoveBindings(oldItems.Cast<T>().ToList());
 
-                if (e.NewItems is IList<T> newItems)
-                    SetBindings(newItems, bindableObject.BindingContext);
+                if (e.NewItems is { } newItems)
+                    SetBindings(newItems.Cast<T>().ToList(), bindableObject.BindingContext);
             };
 
             return collection;

@@ -51,8 +51,8 @@ public static class InstrumentFiltersParametersQueryHelper
     {
         if (string.IsNullOrWhiteSpace(search))
             return;
-        // The search term is appended as is, without URL encoding.
-        sb.Append($"&search={search}");
+        // The term is URL-encoded, so characters such as "&", "#" or "+" stay part of it.
+        sb.Append($"&search={Uri.EscapeDataString(search)}");
     }
 
     private static IEnumerable<(string ListName, IEnumerable<InstrumentFilter> List)> GetFiltersLists(this InstrumentFilters currentFilters, IEnumerable<InstrumentFilter>? filtersToExclude = null)
@@ -72,7 +72,7 @@ public static class InstrumentFiltersParametersQueryHelper
     {
         foreach (var filter in filters)
         {
-            sb.Append($"&{parameterName}={filter.Value}");
+            sb.Append($"&{parameterName}={Uri.EscapeDataString(filter.Value ?? string.Empty)}");
         }
     }
 

@@ -76,9 +76,8 @@ public class InstrumentsFiltersService : IInstrumentsFiltersService
     {
         if (string.IsNullOrWhiteSpace(valueSearch))
             return;
-        // The value search is appended without URL encoding, so reserved characters such as "&"
-        // change the query.
-        sb.Append($"&valueSearch={valueSearch}");
+        // The value search is URL-encoded, so reserved characters such as "&" stay part of it.
+        sb.Append($"&valueSearch={Uri.EscapeDataString(valueSearch)}");
     }
 
     private static void AppendCurrentFilters(StringBuilder sb, InstrumentFilters currentFilters, InstrumentFilterProperty excludedFilterProperty)

@@ -24,9 +24,9 @@ public class InterventionsManagementService : IInterventionsManagementService
 
     public async Task<IEnumerable<InterventionDefinition>> GetInterventionNames(string filterValue, int pageNumber, int pageSize)
     {
-        // The filter text is inserted into the query string unescaped, so characters such as '&'
-        // or '#' in it change the query sent.
-        var response = await _httpClient.GetAsync($"/intervention-definitions?search={filterValue}&pageNumber={pageNumber}&pageSize={pageSize}");
+        // The filter text is URL-encoded, so characters such as '&' or '#' stay part of the search;
+        // no text yet gives an empty search.
+        var response = await _httpClient.GetAsync($"/intervention-definitions?search={Uri.EscapeDataString(filterValue ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}");
         var pagedResponse = await SerializerHelper.Deserialize<PaginatedResponse<InterventionDefinitionDto>>(response);
 
         // A null page or null item list yields an empty list, so callers get an empty result
@@ -36,7 +36,7 @@ public class InterventionsManagementService : IInterventionsManagementService
 
     public async Task<IEnumerable<Assessment>> GetAssessments(string filterValue, int pageNumber, int pageSize)
     {
-        var response = await _httpClient.GetAsync($"/assessments?search={filterValue}&pageNumber={pageNumber}&pageSize={pageSize}");
+        var response = await _httpClient.GetAsync($"/assessments?search={Uri.EscapeDataString(filterValue ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}");
         var pagedResponse = await SerializerHelper.Deserialize<PaginatedResponse<AssessmentDto>>(response);
 
         return pagedResponse?.Items?.ToAssessments() ?? new List<Assessment>();
@@ -44,7 +44,7 @@ public class InterventionsManagementService : IInterventionsManagementService
 
     public async Task<IEnumerable<InterventionProvider>> GetProviders(string filterValue, int pageNumber, int pageSize)
     {
-        var response = await _httpClient.GetAsync($"/intervention-providers?search={filterValue}&pageNumber={pageNumber}&pageSize={pageSize}");
+        var response = await _httpClient.GetAsync($"/intervention-providers?search={Uri.EscapeDataString(filterValue ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}");
         var pagedResponse = await SerializerHelper.Deserialize<PaginatedResponse<InterventionProviderDto>>(response);
 
         return pagedResponse?.Items?.ToInterventionProviders() ?? new List<InterventionProvider>();
@@ -52,7 +52,7 @@ public class InterventionsManagementService : IInterventionsManagementService
 
     public async Task<IEnumerable<InterventionWorker>> GetWorkers(string filterValue, int pageNumber, int pageSize)
     {
-        var response = await _httpClient.GetAsync($"/intervention-workers?search={filterValue}&pageNumber={pageNumber}&pageSize={pageSize}");
+        var response = await _httpClient.GetAsync($"/intervention-workers?search={Uri.EscapeDataString(filterValue ?? string.Empty)}&pageNumber={pageNumber}&pageSize={pageSize}");
         var pagedResponse = await SerializerHelper.Deserialize<PaginatedResponse<InterventionWorkerDto>>(response);
 
         return pagedResponse?.Items?.ToInterventionWorkers() ?? new List<InterventionWorker>();

@@ -67,7 +67,8 @@ namespace NorsaLix.ViewModels.Instruments.Details.Documents
             Title = document.Title;
             HasThumbnail = document.HasThumbnail;
             FileName = document.FileName;
-            await RefreshThumbnail();
+            // Nothing awaits this method, so a failed fetch is handled here rather than thrown.
+            await ExecuteAsync(RefreshThumbnail);
         }
 
         #endregion --- PRIVATE METHODS ---

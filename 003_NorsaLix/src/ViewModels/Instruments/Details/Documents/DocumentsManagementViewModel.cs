@@ -84,8 +84,11 @@ namespace NorsaLix.ViewModels.Instruments.Details.Documents
             // Set before the camera opens and cleared on every return path below, so each early
             // exit must reset it.
             IsBusy = true;
-            var photo = await Microsoft.Maui.Media.MediaPicker.Default.CapturePhotoAsync();
-            // Null means the user closed the camera without taking a picture.
+            // A capture that fails (camera permission refused, no camera) shows its error and gives
+            // no photo.
+            var capture = await ExecuteAsync(() => Microsoft.Maui.Media.MediaPicker.Default.CapturePhotoAsync());
+            var photo = capture.Result;
+            // Null means the user closed the camera without taking a picture, or the capture failed.
             if (photo == null)
             {
                 IsBusy = false;

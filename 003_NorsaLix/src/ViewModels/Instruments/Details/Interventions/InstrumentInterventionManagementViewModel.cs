@@ -114,7 +114,8 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task<IEnumerable<string>> GetInterventionNames(string filter, int pageNumber, int pageSize)
     {
         var response = await ExecuteAsync(() => _managementService.GetInterventionNames(filter, pageNumber, pageSize));
-        return response.Result.Select(x => x.Name);
+        // A failed lookup has shown its error and gives an empty list.
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
     
     [RelayCommand(CanExecute = nameof(IsNotBusy))]
@@ -130,7 +131,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task<IEnumerable<string>> GetAssessments(string filter, int pageNumber, int pageSize)
     {
         var response = await ExecuteAsync(() => _managementService.GetAssessments(filter, pageNumber, pageSize));
-        return response.Result.Select(x => x.Name);
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
     
     [RelayCommand(CanExecute = nameof(IsNotBusy))]
@@ -146,7 +147,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task<IEnumerable<string>> GetProviders(string filter, int pageNumber, int pageSize)
     {
         var response = await ExecuteAsync(() => _managementService.GetProviders(filter, pageNumber, pageSize));
-        return response.Result.Select(x => x.Name);
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
     
     [RelayCommand(CanExecute = nameof(IsNotBusy))]
@@ -162,7 +163,7 @@ public partial class InstrumentInterventionManagementViewModel : BaseViewModel
     private async Task<IEnumerable<string>> GetWorkers(string filter, int pageNumber, int pageSize)
     {
         var response = await ExecuteAsync(() => _managementService.GetWorkers(filter, pageNumber, pageSize));
-        return response.Result.Select(x => x.Name);
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     [RelayCommand(CanExecute = nameof(IsNotBusy))]

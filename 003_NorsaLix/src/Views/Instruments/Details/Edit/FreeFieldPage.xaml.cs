@@ -77,7 +77,13 @@ public partial class FreeFieldPage : ContentPage
     /// </summary>
     protected override bool OnBackButtonPressed()
     {
-        Cancel();
+        // Goes through the buttons' state as a cancel tap does, so a second back, or a back after
+        // validate, neither pops twice nor settles the source twice.
+        if (cancelFrame.IsEnabled)
+        {
+            SetButtonsIsEnabled(false);
+            Cancel();
+        }
         return true;
     }
 

@@ -72,7 +72,13 @@ public partial class SelectFieldPage : ContentPage
         
     protected override bool OnBackButtonPressed()
     {
-        Cancel();
+        // Back goes through the buttons' state as a cancel tap does, so a second back, or a back
+        // after validate, neither pops twice nor completes the source twice.
+        if (cancelFrame.IsEnabled)
+        {
+            SetButtonsIsEnabled(enable: false);
+            Cancel();
+        }
         // Returning true stops the platform from closing the modal itself; Cancel pops it and
         // completes the task instead.
         return true;
