@@ -46,6 +46,7 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
     private CameraCaptureSession previewSession;
     private IExecutorService executorService;
     private CaptureRequest.Builder previewBuilder;
+    private Surface previewSurface;
 
     //Image Reader
     private const int IMAGE_READER_BUFFER_COUNTS = 30;
@@ -175,7 +176,7 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
         surfaceTexture.SetDefaultBufferSize(videoResolution.Width, videoResolution.Height);
         this.previewBuilder = this.cameraDevice.CreateCaptureRequest(CameraTemplate.Preview);
         var outputSurfaces = new List<OutputConfiguration>();
-        var previewSurface = new Surface(surfaceTexture);
+        this.previewSurface = new Surface(surfaceTexture);
         outputSurfaces.Add(new OutputConfiguration(previewSurface));
 
         //Don't forget to add preview as target to form request builder
@@ -271,10 +272,10 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
             try
             {
                 // Opening is asynchronous: the device arrives in CameraStateCallback.OnOpened,
-                // which then starts the preview. running is set as soon as the request is
-                // accepted, not when the device opens.
-                this.cameraManager.OpenCamera(cameraInfo.DeviceId, this.executorService, this.stateListener);
+                // which then starts the preview. running is set before the request, not when the
+                // device opens, so OnOpened can tell a device that arrives after a stop.
                 this.running = true;
+                this.cameraManager.OpenCamera(cameraInfo.DeviceId, this.executorService, this.stateListener);
             }
             catch (Exception)
             {
@@ -299,6 +300,8 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
             // The listener is detached before the reader is disposed so no frame callback runs
             // against a disposed reader.
             this.imageReader?.SetOnImageAvailableListener(null,null);
+            // Close frees the reader's image buffers; Dispose only drops the managed peer.
+            this.imageReader?.Close();
             this.imageReader?.Dispose();
             this.imageReader = null;
 
@@ -337,6 +340,10 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
             // ignored
         }
 
+        // The preview surface goes once the session and the device that drew on it are closed.
+        this.previewSurface?.Release();
+        this.previewSurface = null;
+
         this.previewSession = null;
         this.cameraDevice = null;
         this.previewBuilder = null;
@@ -358,6 +365,13 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
             // blocks that thread.
             if (camera != null)
             {
+                // A stop or disconnect ran while the camera was opening: nothing else will close
+                // this device.
+                if (!this.cameraView.running)
+                {
+                    camera.Close();
+                    return;
+                }
                 this.cameraView.cameraDevice = camera;
                 this.cameraView.StartPreview();
             }
@@ -416,10 +430,11 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
     {
         // Keeps ranges whose upper bound does not exceed RequestedFPS and takes the one with the
         // highest lower bound. With ranges [15,30], [30,30] and a request of 30, [30,30] is
-        // picked. If no range qualifies, MaxBy gives null and the log line throws.
+        // picked. If no range qualifies, the one with the lowest upper bound is taken.
         var fpsRange = choices
             .Where(range => (int)range.Upper <= this.cameraView.RequestedFPS)
-            .MaxBy(range => (int)range.Lower);
+            .MaxBy(range => (int)range.Lower)
+            ?? choices.MinBy(range => (int)range.Upper);
         LogDebug($"Selected FPS range: [{fpsRange.Lower}, {fpsRange.Upper}]");
         return fpsRange;
     }

@@ -13,14 +13,25 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.Barcode
     internal static class GoogleMLKitBarcodeScannerHelper
     {
         /// <summary>
-        /// Builds a fresh client restricted to the given format mask for every frame.
+        /// Builds a fresh client restricted to the given format mask for every frame, and closes it
+        /// in finally, even when Process fails.
         /// </summary>
         internal static async Task<IEnumerable<BarcodeResult>?> ScanFromInputImage(InputImage image, int barcodeFormats)
         {
             var options = new Xamarin.Google.MLKit.Vision.BarCode.BarcodeScannerOptions.Builder().SetBarcodeFormats(barcodeFormats).Build();
-            var results = await AndroidTaskHelper.ToAwaitableTask(MLKitBarcode.GetClient(options).Process(image));
+            var barcodeScanner = MLKitBarcode.GetClient(options);
+            try
+            {
+                var results = await AndroidTaskHelper.ToAwaitableTask(barcodeScanner.Process(image));
 
-            return ProcessBarcodeResult(results);
+                return ProcessBarcodeResult(results);
+            }
+            finally
+            {
+                // Close releases the client's native detector; Dispose only drops the managed peer.
+                barcodeScanner.Close();
+                barcodeScanner.Dispose();
+            }
         }
 
         /// <summary>

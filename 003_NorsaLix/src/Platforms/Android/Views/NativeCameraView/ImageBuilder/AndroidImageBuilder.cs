@@ -59,6 +59,10 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.ImageBuilder
         {
             var unscaledBitmap = ConvertYuv420888ImageToBitmap(imageData);
             var croppedBitmap = CropBitmap(unscaledBitmap, cropRect, rotationDegrees);
+            // The full frame's pixels are freed at once, unless the crop kept the whole frame and
+            // CreateBitmap returned it as is.
+            if (croppedBitmap != unscaledBitmap)
+                unscaledBitmap.Recycle();
 
             return croppedBitmap;
         }

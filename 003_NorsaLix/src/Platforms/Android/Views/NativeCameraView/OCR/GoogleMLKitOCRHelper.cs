@@ -8,7 +8,7 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.OCR
     internal static class GoogleMLKitOCRHelper
     {
         /// <summary>
-        /// Creates a Latin text recognizer for this one call and disposes it in finally, even when
+        /// Creates a Latin text recognizer for this one call and closes it in finally, even when
         /// Process fails.
         /// </summary>
         internal static async Task<OCRResult> ScanFromInputImage(InputImage image)
@@ -23,6 +23,8 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.OCR
             {
                 if (textScanner != null)
                 {
+                    // Close releases the native recognizer; Dispose only drops the managed peer.
+                    textScanner.Close();
                     textScanner.Dispose();
                 }
             }
