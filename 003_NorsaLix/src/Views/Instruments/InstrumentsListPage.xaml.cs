@@ -115,7 +115,7 @@ public partial class InstrumentsListPage : ContentPage
     }
     private void InitCollection()
     {
-        instrumentsCollectionView.ItemTemplate = new DataTemplate(new bx { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
+        instrumentsCollectionView.ItemTemplate = new DataTemplate(new InstrumentItemTemplate { root = this, parentValues = new object[] { this } }.LoadDataTemplate);
 
         // The list scrolls back to the top and the empty view is attached only once the first
         // batch has loaded.

@@ -9,7 +9,7 @@ namespace NorsaLix.Views.Instruments
 {
 	public partial class InstrumentsListPage
 	{
-		private sealed partial class bx
+		private sealed partial class InstrumentItemTemplate
 		{
 			// The page whose rows are built, and the elements whose resources come before the
 			// application's.
