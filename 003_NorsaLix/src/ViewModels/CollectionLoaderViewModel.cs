@@ -226,10 +226,10 @@ namespace NorsaLix.ViewModels
         }
 
         [RelayCommand]
-        public async Task EnterSelectionMode(SelectableItemViewModel<T> selectables)
+        public async Task EnterSelectionMode(SelectableItemViewModel<T> selectableVM)
         {
             IsSelectionMode = true;
-            UpdateIsSelected(selectables);
+            UpdateIsSelected(selectableVM);
         }
         [RelayCommand]
         public void ExitSelectionMode()

@@ -42,7 +42,7 @@ namespace NorsaLix.Views
         /// <summary>
         /// Togggle the visibility of the password
         /// </summary>
-        private void TogglePasswordVisibility(object b, EventArgs e)
+        private void TogglePasswordVisibility(object sender, EventArgs e)
         {
             // if the password entry is a password, change it to not a password
             if(passwordEntry.IsPassword)

@@ -32,7 +32,7 @@ namespace NorsaLix.Dtos.Instruments
         /// <summary>
         /// The lowercase "c" must match the Periodicity model, which the mapper copies into.
         /// </summary>
-        public string UsageStatuscolor { get; set; }
+        public string UsageStatusColor { get; set; }
     }
 
     public static class PeriodicityDtoExtensions
@@ -61,7 +61,7 @@ namespace NorsaLix.Dtos.Instruments
                 RemainingNumber = dto.RemainingNumber,
                 RemainingNumberAlert = dto.RemainingNumberAlert,
                 RemainingNumberMax = dto.RemainingNumberMax,
-                UsageStatuscolor = dto.UsageStatuscolor
+                UsageStatusColor = dto.UsageStatusColor
             };
         }
 

@@ -24,7 +24,7 @@ namespace NorsaLix.Models.Instruments
         public int RemainingNumberAlert { get; set; }
         public int RemainingNumberMax { get; set; }
 
-        public string? UsageStatuscolor { get; set; }
+        public string? UsageStatusColor { get; set; }
 
         /// <summary>
         /// Only Days, Weeks, Months, Years and ActiveDays count as calendar units; DaysOut,

@@ -203,7 +203,7 @@ namespace NorsaLix.ViewModels.Connection
             }
             // Asks the user to accept the association of the current device.
 
-            bool deviceToDissociateExists = false;
+            bool oldDeviceDissociated = false;
             var dissociationData = state.DissociationData;
             // When another phone is linked, the user confirms replacing it; that confirmation also
             // stands for the association, so the second prompt is skipped.
@@ -215,16 +215,15 @@ namespace NorsaLix.ViewModels.Connection
                     connectionService.Disconnect();
                     return false;
                 }
-                // Despite its name, this flag records whether the old phone was unlinked, and is
-                // true only after a successful call.
-                deviceToDissociateExists = (await this.ExecuteAsync(() => userDeviceService.DissociateUserDevice(dissociationData.UserDeviceToDissociateId!))).IsSuccess;
-                if (!deviceToDissociateExists)
+                // True only after a successful call.
+                oldDeviceDissociated = (await this.ExecuteAsync(() => userDeviceService.DissociateUserDevice(dissociationData.UserDeviceToDissociateId!))).IsSuccess;
+                if (!oldDeviceDissociated)
                 {
                     Result = AppResources.ConnectionPage_Error_ErrorUserDevice;
                     return false;
                 }
             }
-            if (!deviceToDissociateExists)
+            if (!oldDeviceDissociated)
             {
                 // Reached when no other phone was linked, so the user is asked once to link this
                 // one.

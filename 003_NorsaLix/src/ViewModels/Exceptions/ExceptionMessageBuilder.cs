@@ -58,8 +58,8 @@ namespace NorsaLix.ViewModels.Exceptions
             // its base type or it never reaches its own case.
             return e switch
             {
-                APIServiceException apie => GetMessage(apie),
-                APIEditServiceException apies => GetMessage(apies),
+                APIServiceException serviceException => GetMessage(serviceException),
+                APIEditServiceException editException => GetMessage(editException),
                 _ => AppResources.Errors_Other,
             };
         }
@@ -70,13 +70,13 @@ namespace NorsaLix.ViewModels.Exceptions
         /// <summary>
         /// Get user friendly message corresponding to given <see cref="ExceptionReason"/> 
         /// </summary>
-        /// <param name="apie"></param>
+        /// <param name="serviceException"></param>
         /// <returns></returns>
-        private static string GetMessage(APIServiceException apie)
+        private static string GetMessage(APIServiceException serviceException)
         {
             // A reason not listed here throws a SwitchExpressionException instead of returning a
             // message.
-            return apie.Reason switch
+            return serviceException.Reason switch
             {
                 ExceptionReason.NetworkIssue => AppResources.Errors_NetworkIssue,
                 ExceptionReason.ServerError => AppResources.Errors_ServerError,
@@ -90,17 +90,17 @@ namespace NorsaLix.ViewModels.Exceptions
         /// <summary>
         /// Get user friendly message corresponding to given <see cref="BadRequestEditCode"/> 
         /// </summary>
-        /// <param name="apies"></param>
+        /// <param name="editException"></param>
         /// <returns></returns>
-        private static string GetMessage(APIEditServiceException apies)
+        private static string GetMessage(APIEditServiceException editException)
         {
             // Codes not listed throw; an InvalidBody message that is not recognised is shown as
             // the server sent it.
-            return apies.Code switch
+            return editException.Code switch
             {
-                BadRequestEditCode.MissingProperty => AppResources.Errors_BadRequest_MissingProperty.Replace("{0}", ConvertToPropertyName(apies.PropertyName)),
-                BadRequestEditCode.InvalidPropertyLength => AppResources.Errors_BadRequest_InvalidPropertyLength.Replace("{0}", ConvertToPropertyName(apies.PropertyName)).Replace("{1}", apies.MaxLength?.ToString()),
-                BadRequestEditCode.InvalidBody => ConvertToMessage(apies.Message)
+                BadRequestEditCode.MissingProperty => AppResources.Errors_BadRequest_MissingProperty.Replace("{0}", ConvertToPropertyName(editException.PropertyName)),
+                BadRequestEditCode.InvalidPropertyLength => AppResources.Errors_BadRequest_InvalidPropertyLength.Replace("{0}", ConvertToPropertyName(editException.PropertyName)).Replace("{1}", editException.MaxLength?.ToString()),
+                BadRequestEditCode.InvalidBody => ConvertToMessage(editException.Message)
             };
         }
 

@@ -46,14 +46,14 @@ namespace NorsaLix.ViewModels.Instruments
         private async Task UpdateInstrumentsByIds(IEnumerable<string> instrumentIds)
         {
             Instrument instrument;
-            foreach (var svm in Items)
+            foreach (var selectableInstrument in Items)
             {
-                if (instrumentIds.Contains(svm.Item.Id))
+                if (instrumentIds.Contains(selectableInstrument.Item.Id))
                 {
                     // One fetch per matching entry, awaited one after another. The loop stays on
                     // the same item list across each await.
-                    instrument = await _instrumentsService.GetInstrumentById(svm.Item.Id);
-                    svm.Item = instrument;
+                    instrument = await _instrumentsService.GetInstrumentById(selectableInstrument.Item.Id);
+                    selectableInstrument.Item = instrument;
                 }
             }
         }

@@ -10,7 +10,7 @@ public partial class ScannerViewModel : BaseViewModel
 
     public delegate void OnOCRTimerFinishHandler();
 
-    public delegate void OnImageScannedHandled(byte[] scannerResult);
+    public delegate void OnImageScannedHandler(byte[] imageData);
 
     const int CAMERA_REQUEST_FPS = 20;
     /// <summary>
@@ -57,7 +57,7 @@ public partial class ScannerViewModel : BaseViewModel
 
     public event OnScannerResultHandler OnScannerResult;
     public event OnOCRTimerFinishHandler OnOCRTimerFinish;
-    public event OnImageScannedHandled OnImageScanned;
+    public event OnImageScannedHandler OnImageScanned;
 
     public ScannerViewModel(NativeCameraView cameraView)
     {
@@ -111,10 +111,10 @@ public partial class ScannerViewModel : BaseViewModel
 
         // Both sides use the window width, so the area stays square, e.g. 280 by 280 for a
         // 400-wide window.
-        double m2dSize = _window.Width * SCAN_AREA_BARCODE_SIZE;
+        double scanAreaSize = _window.Width * SCAN_AREA_BARCODE_SIZE;
 
-        ScanAreaWidth = m2dSize;
-        ScanAreaHeight = m2dSize;
+        ScanAreaWidth = scanAreaSize;
+        ScanAreaHeight = scanAreaSize;
 
         _cameraView.IsScanning = true;
     }

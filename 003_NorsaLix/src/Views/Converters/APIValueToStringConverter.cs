@@ -29,14 +29,14 @@ public abstract class APIValueToStringConverter<T> : IValueConverter
         }
 
         // The lookup is case-sensitive, so the code must match the property name exactly.
-        PropertyInfo propI = typeof(T).GetProperty(val, BindingFlags.Static | BindingFlags.NonPublic);
-        if (propI == null)
+        PropertyInfo property = typeof(T).GetProperty(val, BindingFlags.Static | BindingFlags.NonPublic);
+        if (property == null)
         {
             // An unknown code falls back to the raw code, so new server values still display
             // something.
             return val;
         }
-        return (string)propI.GetValue(null);
+        return (string)property.GetValue(null);
     }
 
     /// <summary>

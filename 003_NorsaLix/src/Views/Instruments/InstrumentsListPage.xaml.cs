@@ -105,7 +105,7 @@ public partial class InstrumentsListPage : ContentPage
 
     protected override void OnAppearing()
     {
-        behind.FadeTo( 1, 500);
+        root.FadeTo( 1, 500);
     }
 
     private void InitServices()
@@ -128,7 +128,7 @@ public partial class InstrumentsListPage : ContentPage
         InstrumentsVM.Refresh();
     }
     
-    void ToggleFiltersSection( object b, EventArgs e )
+    void ToggleFiltersSection( object sender, EventArgs e )
     {
         FiltersExpanded = !FiltersExpanded;
 
@@ -287,7 +287,7 @@ public partial class InstrumentsListPage : ContentPage
             // takes an explicit source instead of the chip's binding context.
             removeButton.SetBinding(ImageButton.CommandProperty, new Binding(
                 "InstrumentClearFiltersVM.RemoveFilterCommand",
-                source: behind));
+                source: root));
             // "." passes the whole filter item to the command, so the command receives the exact
             // filter whose chip was tapped.
             removeButton.SetBinding(ImageButton.CommandParameterProperty, new Binding("."));

@@ -113,7 +113,7 @@ public partial class ScannerPage : ResultModalPage<string>
 		InvokeClosed(isSuccess);
 	}
 
-	private void EnableBarcodeScannerClicked(object b, TappedEventArgs __)
+	private void EnableBarcodeScannerClicked(object sender, TappedEventArgs __)
 	{
 		// A tap on the active mode does nothing, so the scanner is not restarted and the saved
 		// mode is not rewritten.
@@ -128,7 +128,7 @@ public partial class ScannerPage : ResultModalPage<string>
 		ScannerVM.StartBarcodeScanner();
 	}
 
-	private void EnableOCRScannerClicked(object b, TappedEventArgs __)
+	private void EnableOCRScannerClicked(object sender, TappedEventArgs __)
 	{
 		if (currentScannerMode == ScannerMode.OCR)
 			return;
@@ -141,12 +141,12 @@ public partial class ScannerPage : ResultModalPage<string>
 		StartOCRScanner();
 	}
 
-	void RetryOCRScannerClicked(object b, EventArgs __)
+	void RetryOCRScannerClicked(object sender, EventArgs __)
 	{
 		StartOCRScanner();
 	}
 
-	void ValidateOCRScannerClicked(object b, EventArgs __)
+	void ValidateOCRScannerClicked(object sender, EventArgs __)
 	{
 		// Confirms whatever text the last OCR pass produced as the page result.
 		HandleScanResult(ScannerVM.LastOCRResultText);

@@ -11,7 +11,7 @@ namespace NorsaLix.Dtos.Instruments.Filters
         public int Count { get; set; }
     }
 
-    public static class InstrumentFilterDtoDto
+    public static class InstrumentFilterDtoExtensions
     {
         /// <summary>
         /// The DTO carries no property, so the caller supplies which property this value filters

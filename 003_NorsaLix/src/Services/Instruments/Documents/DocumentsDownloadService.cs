@@ -9,17 +9,17 @@ namespace NorsaLix.Services.Instruments.Documents;
 public class DocumentsDownloadService : IDocumentsDownloadService
 {
     private readonly APIHttpClient _httpClient;
-    private readonly IGetDownloadFullPath _getDlPath;
+    private readonly IGetDownloadFullPath _getDownloadFullPath;
 
     /// <summary>
     /// Initializes a new instance of the <see cref="DocumentsDownloadService"/> class.
     /// </summary>
     /// <param name="httpClient">The <see cref="APIHttpClient"/> instance used for API communication.</param>
-    /// <param name="getDlPath">The <see cref="IGetDownloadFullPath"/> instance used to get downlaod paths.</param>
-    public DocumentsDownloadService(APIHttpClient httpClient, IGetDownloadFullPath getDlPath)
+    /// <param name="getDownloadFullPath">The <see cref="IGetDownloadFullPath"/> instance used to get download paths.</param>
+    public DocumentsDownloadService(APIHttpClient httpClient, IGetDownloadFullPath getDownloadFullPath)
     {
         _httpClient = httpClient;
-        _getDlPath = getDlPath;
+        _getDownloadFullPath = getDownloadFullPath;
     }
 
     /// <summary>
@@ -33,7 +33,7 @@ public class DocumentsDownloadService : IDocumentsDownloadService
         var response = await _httpClient.GetAsync($"/documents/{documentId}/content");
         // The body is read whatever the type of its content: the HTTP handler in use decides it.
         var responseContent = response.Content;
-        var destinationFile = _getDlPath.GetDownloadFullPath(filename);
+        var destinationFile = _getDownloadFullPath.GetDownloadFullPath(filename);
         // File.Create overwrites an existing file of the same name at the destination.
         using var fs = File.Create(destinationFile);
         // The file stream is disposed at the end of the method, after the copy has completed.

@@ -10,12 +10,12 @@ namespace NorsaLix.Services.Storage.Scanner
             string? lastMode = await MauiStorage.GetAsync("scanner_lastmode");
             // A missing or unreadable value falls back to Code and stores it, so the next read
             // parses.
-            if (!Enum.TryParse(lastMode, out ScannerMode backMode))
+            if (!Enum.TryParse(lastMode, out ScannerMode lastScannerMode))
             {
                 await SetLastScannerMode(ScannerMode.Code);
-                backMode = ScannerMode.Code;
+                lastScannerMode = ScannerMode.Code;
             }
-            return backMode;
+            return lastScannerMode;
         }
 
         public async Task SetLastScannerMode(ScannerMode mode)

@@ -91,9 +91,9 @@ namespace NorsaLix.Views.Custom.BottomSheet
         }
 
         /// <summary>
-        /// Handles a tap on the item. The parameter b is not read here.
+        /// Handles a tap on the item. The sheet it was chosen in is not read here.
         /// </summary>
-        public void Interact(BottomSheet? b)
+        public void Interact(BottomSheet? bottomSheet)
         {
             // A Tapped subscriber takes precedence. When one is attached the command is skipped,
             // so wiring both runs only the event handler.

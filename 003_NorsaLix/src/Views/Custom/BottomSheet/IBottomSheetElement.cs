@@ -9,6 +9,6 @@ namespace NorsaLix.Views.Custom.BottomSheet
 
         string Icon { get; }
 
-        void Interact(BottomSheet? b);
+        void Interact(BottomSheet? bottomSheet);
     }
 }

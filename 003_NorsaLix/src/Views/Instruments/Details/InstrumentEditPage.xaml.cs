@@ -43,12 +43,12 @@ public partial class InstrumentEditPage : ModalPage
         return true;
     }
 
-    void CancelUpdateTappedEvent(object b, TappedEventArgs _)
+    void CancelUpdateTappedEvent(object sender, TappedEventArgs _)
     {
         Close(false);
     }
 
-    async void ValidateUpdateTappedEvent(object b, TappedEventArgs _)
+    async void ValidateUpdateTappedEvent(object sender, TappedEventArgs _)
     {
         // Both header buttons stay disabled while the update runs, so a second tap cannot start
         // another save or cancel midway; they come back only on failure.

@@ -7,20 +7,20 @@ using NorsaLix.Resources.Strings;
 namespace NorsaLix.Views.Instruments.Details;
 public partial class InstrumentInformationsPage : global::Microsoft.Maui.Controls.ContentPage
 {
-	[global::System.Diagnostics.CodeAnalysis.MemberNotNull(nameof(behind))]
+	[global::System.Diagnostics.CodeAnalysis.MemberNotNull(nameof(root))]
 	[global::System.Diagnostics.CodeAnalysis.MemberNotNull(nameof(scrollView))]
 	[global::System.Diagnostics.CodeAnalysis.MemberNotNull(nameof(vLayout))]
 	private void InitializeComponent()
 	{
-		behind = this;
+		root = this;
 		scrollView = new ScrollView();
 		vLayout = new VerticalStackLayout();
 
 		var nameScope = global::Microsoft.Maui.Controls.Internals.NameScope.GetNameScope(this) ?? new global::Microsoft.Maui.Controls.Internals.NameScope();
 		global::Microsoft.Maui.Controls.Internals.NameScope.SetNameScope(this, nameScope);
-		nameScope.RegisterName ("behind", this);
+		nameScope.RegisterName ("root", this);
 		if (this.StyleId is null)
-			this.StyleId = "behind";
+			this.StyleId = "root";
 		nameScope.RegisterName ("scrollView", this.scrollView);
 		if (this.scrollView.StyleId is null)
 			this.scrollView.StyleId = "scrollView";
@@ -231,7 +231,7 @@ public partial class InstrumentInformationsPage : global::Microsoft.Maui.Control
 		purchasePriceLabel.SetBinding(Label.TextProperty, "Instrument.PurchasePrice");
 		horizontalStackLayout.Children.Add(purchasePriceLabel);
 		var currencyLabel = new Label();
-		currencyLabel.SetBinding(Label.TextProperty, new Binding("SystemSettingsVM.CurrencySymbol", source: behind));
+		currencyLabel.SetBinding(Label.TextProperty, new Binding("SystemSettingsVM.CurrencySymbol", source: root));
 		horizontalStackLayout.Children.Add(currencyLabel);
 		detailsGrid.Children.Add(horizontalStackLayout);
 		AddSeparator(23);

@@ -19,7 +19,7 @@ public partial class InstrumentInformationsPage : ContentPage
     #endregion
     #region named elements
     // Set by InitializeComponent, which builds this page in code.
-    private InstrumentInformationsPage behind;
+    private InstrumentInformationsPage root;
     private ScrollView scrollView;
     private VerticalStackLayout vLayout;
     #endregion
@@ -51,12 +51,12 @@ public partial class InstrumentInformationsPage : ContentPage
     /// Async void is required by the event handler signature, so exceptions thrown here are not
     /// observed by the caller.
     /// </summary>
-    private async void InterventionCreationTappedEvent(object b, HeaderItemTappedEventArgs _)
+    private async void InterventionCreationTappedEvent(object sender, HeaderItemTappedEventArgs _)
     {
         await _interventionsNavigationVM.OpenInterventionCreationPageFromInstrumentAndWait(_informationsVM.Instrument);
     }
 
-    private async void InstrumentUpdateTappedEvent(object b, HeaderItemTappedEventArgs _)
+    private async void InstrumentUpdateTappedEvent(object sender, HeaderItemTappedEventArgs _)
     {
         // The edit page reports whether the instrument changed; only then are the details
         // reloaded, so cancelling an edit costs no reload.

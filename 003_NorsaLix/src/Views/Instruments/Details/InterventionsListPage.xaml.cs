@@ -131,7 +131,7 @@ public partial class InterventionsListPage
         // top so the new page is not shown at an old scroll offset.
         InterventionsVM.FirstBatchItemLoaded +=
             () =>
-                instrumentsCollectionView.ScrollTo(0);
+                interventionsCollectionView.ScrollTo(0);
         // The view model loads the first page itself; later pages come from the collection's
         // remaining-items threshold.
     }

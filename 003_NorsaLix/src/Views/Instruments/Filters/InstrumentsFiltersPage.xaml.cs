@@ -37,7 +37,7 @@ public partial class InstrumentsFiltersPage : ContentPage
         InstrumentPropertyFiltersVM.LoadMore();
     }
 
-    private void InteractiveGrid_LongPressed(object sender, InteractiveGridLongPressedEventArgs b)
+    private void InteractiveGrid_LongPressed(object sender, InteractiveGridLongPressedEventArgs e)
     {
         InteractiveGrid interactiveGrid = sender as InteractiveGrid;
         Helpers.SnackbarHelper.DisplayTooltip((interactiveGrid.BindingContext as SelectableItemViewModel<NorsaLix.Models.Instruments.Filters.InstrumentFilter>).Item.Value, interactiveGrid);

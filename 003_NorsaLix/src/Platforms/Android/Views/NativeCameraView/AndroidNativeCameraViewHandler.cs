@@ -352,11 +352,11 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
 
     private class CameraStateCallback : CameraDevice.StateCallback
     {
-        private readonly AndroidNativeCameraViewHandler cameraView;
+        private readonly AndroidNativeCameraViewHandler _cameraViewHandler;
 
-        public CameraStateCallback(AndroidNativeCameraViewHandler camView)
+        public CameraStateCallback(AndroidNativeCameraViewHandler cameraViewHandler)
         {
-            this.cameraView = camView;
+            _cameraViewHandler = cameraViewHandler;
         }
 
         public override void OnOpened(CameraDevice camera)
@@ -367,13 +367,13 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
             {
                 // A stop or disconnect ran while the camera was opening: nothing else will close
                 // this device.
-                if (!this.cameraView.running)
+                if (!this._cameraViewHandler.running)
                 {
                     camera.Close();
                     return;
                 }
-                this.cameraView.cameraDevice = camera;
-                this.cameraView.StartPreview();
+                this._cameraViewHandler.cameraDevice = camera;
+                this._cameraViewHandler.StartPreview();
             }
         }
 
@@ -382,14 +382,14 @@ internal class AndroidNativeCameraViewHandler : ViewHandler<INativeCameraView, T
             // On disconnect the device is closed and cleared but running stays true, so the next
             // StartCamera still runs StopCamera first.
             camera.Close();
-            this.cameraView.cameraDevice = null;
+            this._cameraViewHandler.cameraDevice = null;
         }
 
         public override void OnError(CameraDevice camera, CameraError error)
         {
             LogDebug($"Error on CameraState: {error}");
             camera?.Close();
-            this.cameraView.cameraDevice = null;
+            this._cameraViewHandler.cameraDevice = null;
         }
     }
 

@@ -48,16 +48,16 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView
             // the first one at t=1501 or later.
             if (cameraView.IsScanning && !isAnalysingImage && (lastRunTime - lastAnalysisTime > cameraView.ScanInterval))
             {
-                var proxySkImage = reader?.AcquireLatestImage();
-                if (proxySkImage == null) return;
+                var image = reader?.AcquireLatestImage();
+                if (image == null) return;
 
                 ImageData imageData;
                 try
                 {
                     // Pixel data is copied out here so the Image can be closed at once. The
                     // analysis works on the copy.
-                    imageData = ImageData.FromImage(proxySkImage);
-                    LogDebug($"[ImageReader] Got new image at {DateTime.Now} ({proxySkImage.Width}x{proxySkImage.Height})");
+                    imageData = ImageData.FromImage(image);
+                    LogDebug($"[ImageReader] Got new image at {DateTime.Now} ({image.Width}x{image.Height})");
                 }
                 catch
                 {
@@ -69,7 +69,7 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView
                 {
                     // Runs on both paths so the reader's buffer is always released. Images held
                     // open count against the reader's maxImages limit.
-                    SafeCloseImage(proxySkImage);
+                    SafeCloseImage(image);
                 }
 
                 // Set before the task starts and cleared only in HandleImageAsync's finally.
@@ -113,10 +113,10 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView
             }
         }
 
-        private async Task<bool> TryAnalyseImage(ImageData tmp)
+        private async Task<bool> TryAnalyseImage(ImageData frame)
         {
-            var cropRect = AndroidImageBuilder.GetCropRect(new Rect(0, 0, tmp.Width, tmp.Height), cameraView.ScanAreaHeight, cameraView.ScanAreaWidth);
-            var croppedBitmap = AndroidImageBuilder.GetCroppedBitmap(tmp, cropRect, 0);
+            var cropRect = AndroidImageBuilder.GetCropRect(new Rect(0, 0, frame.Width, frame.Height), cameraView.ScanAreaHeight, cameraView.ScanAreaWidth);
+            var croppedBitmap = AndroidImageBuilder.GetCroppedBitmap(frame, cropRect, 0);
 
             var inputImage = InputImage.FromBitmap(croppedBitmap, 0);
             byte[] imageData = Array.Empty<byte>();

@@ -26,11 +26,11 @@ namespace NorsaLix.ViewModels.Instruments.Details.Documents
         /// <summary>
         /// InstrumentDocumentsViewModel constructor
         /// </summary>
-        /// <param name="documentssService"></param>
+        /// <param name="documentsService"></param>
         /// <param name="parameters"></param>
-        public InstrumentDocumentsViewModel(IDocumentsService documentssService, InstrumentNavigationParameters parameters)
+        public InstrumentDocumentsViewModel(IDocumentsService documentsService, InstrumentNavigationParameters parameters)
         {
-            _documentsService = documentssService;
+            _documentsService = documentsService;
             _parameters = parameters;
             // Loads at once, then reloads whenever the instrument id changes; the subscription is
             // never removed.

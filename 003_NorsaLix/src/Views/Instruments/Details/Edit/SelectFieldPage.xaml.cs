@@ -32,10 +32,10 @@ public partial class SelectFieldPage : ContentPage
     }
 
     /// <summary>
-    /// Succeded is false only when the page was cancelled; a confirmed but empty value still
+    /// Succeeded is false only when the page was cancelled; a confirmed but empty value still
     /// returns true.
     /// </summary>
-    public static async Task<(bool Succeded, string? Value)> OpenAsModal(string pageTitle,bool allowFreeText, bool isRequired, Func<string, int, int, Task<IEnumerable<string>>> fetchFunction)
+    public static async Task<(bool Succeeded, string? Value)> OpenAsModal(string pageTitle,bool allowFreeText, bool isRequired, Func<string, int, int, Task<IEnumerable<string>>> fetchFunction)
     {
         var completionSource = new TaskCompletionSource<string?>();
         var awaiter = completionSource.Task;
@@ -54,15 +54,15 @@ public partial class SelectFieldPage : ContentPage
         try
         {
             await awaiter;
-            return (Succeded: true, Value: awaiter.Result);
+            return (Succeeded: true, Value: awaiter.Result);
         }
         catch (TaskCanceledException)
         {
-            return (Succeded: false, Value: null);
+            return (Succeeded: false, Value: null);
         }
     }
     
-    private void SelectFieldPage_Loaded(object b, EventArgs __)
+    private void SelectFieldPage_Loaded(object sender, EventArgs __)
     {
         valueEditor.Focus();
 
@@ -84,7 +84,7 @@ public partial class SelectFieldPage : ContentPage
         return true;
     }
 
-    private void CancelTappedEvent(object b, TappedEventArgs __)
+    private void CancelTappedEvent(object sender, TappedEventArgs __)
     {
         // Disabling both buttons keeps a second tap from popping twice or completing the source
         // twice.
@@ -100,7 +100,7 @@ public partial class SelectFieldPage : ContentPage
         completionSource.SetCanceled();
     }
 
-    private async void ValidateTappedEvent(object b, TappedEventArgs __)
+    private async void ValidateTappedEvent(object sender, TappedEventArgs __)
     {
         SetButtonsIsEnabled(enable: false);
 
@@ -136,7 +136,7 @@ public partial class SelectFieldPage : ContentPage
         return !isRequired || !string.IsNullOrWhiteSpace(PossibleValuesVM.Value);
     }
 
-    private void ClearValueTappedEvent(object b, TappedEventArgs __)
+    private void ClearValueTappedEvent(object sender, TappedEventArgs __)
     {
         PossibleValuesVM.Value = string.Empty;
     }
@@ -147,7 +147,7 @@ public partial class SelectFieldPage : ContentPage
         await Shell.Current.Navigation.PopModalAsync();
     }
 
-    private void SetValueTappedEvent(object sender, TappedEventArgs b)
+    private void SetValueTappedEvent(object sender, TappedEventArgs e)
     {
         var item = (sender as Grid)?.BindingContext as string;
         
@@ -160,7 +160,7 @@ public partial class SelectFieldPage : ContentPage
         validateFrame.IsEnabled = enable;
     }
 
-    private async void HideKeyboard_Scrolled(object? b, ItemsViewScrolledEventArgs e)
+    private async void HideKeyboard_Scrolled(object? sender, ItemsViewScrolledEventArgs e)
     {
         // Zero vertical delta means horizontal or layout-only scrolling, which keeps the keyboard
         // open.

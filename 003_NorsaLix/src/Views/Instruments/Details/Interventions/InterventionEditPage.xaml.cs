@@ -63,9 +63,9 @@ public partial class InterventionEditPage : ModalPage
 		return true;
 	}
 
-	private void CancelCreationTappedEvent(object b, TappedEventArgs __) => Close(false);
+	private void CancelCreationTappedEvent(object sender, TappedEventArgs __) => Close(false);
 	
-	private async void ValidateInterventionTappedEvent(object b, TappedEventArgs __)
+	private async void ValidateInterventionTappedEvent(object sender, TappedEventArgs __)
 	{
 		SetButtonsIsEnabled(false);
 		// Both frames are disabled before awaiting, so a second tap cannot start another save

@@ -37,21 +37,21 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.OCR
         private static OCRResult ProcessOCRResult(Java.Lang.Object result)
         {
             OCRResult detectedText = new OCRResult();
-            Xamarin.Google.MLKit.Vision.Text.Text tmp = (Xamarin.Google.MLKit.Vision.Text.Text)result;
-            detectedText.AllText = tmp.GetText();
-            foreach (Xamarin.Google.MLKit.Vision.Text.Text.TextBlock textBlock in tmp.TextBlocks)
+            Xamarin.Google.MLKit.Vision.Text.Text text = (Xamarin.Google.MLKit.Vision.Text.Text)result;
+            detectedText.AllText = text.GetText();
+            foreach (Xamarin.Google.MLKit.Vision.Text.Text.TextBlock textBlock in text.TextBlocks)
             {
                 foreach (var line in textBlock.Lines)
                 {
                     detectedText.Lines.Add(line.Text);
                     foreach (var element in line.Elements)
                     {
-                        var tmp2 = new OCRElement()
+                        var ocrElement = new OCRElement()
                         {
                             Text = element.Text,
                             Confidence = element.Confidence
                         };
-                        detectedText.Elements.Add(tmp2);
+                        detectedText.Elements.Add(ocrElement);
                     }
                 }
             }
