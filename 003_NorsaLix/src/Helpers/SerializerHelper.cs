@@ -27,7 +27,7 @@ namespace NorsaLix.Helpers
         public static HttpContent Serialize(object obj)
         {
             // Patch documents are sent as their operations array, not as the document object.
-            string result = obj is IJsonPatchDocument ? JsonSerializer.Serialize(((IJsonPatchDocument)obj).GetOperations(), _options) : JsonSerializer.Serialize(obj, _options);
+            string result = obj is IJsonPatchDocument patchDocument ? JsonSerializer.Serialize(patchDocument.GetOperations(), _options) : JsonSerializer.Serialize(obj, _options);
             return new StringContent(result, Encoding.UTF8, "application/json");
         }
 

@@ -101,9 +101,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
         var response = await ExecuteAsync(() => _managementService.GetUsageStatuses(filter, pageNumber, pageSize));
 
         // A failed lookup has shown its error and gives an empty list.
-        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
-
-        return result;
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     // Location
@@ -128,9 +126,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetLocations(instrument.Code, filter, pageNumber, pageSize));
 
-        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
-
-        return result;
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     // Temporary location
@@ -152,9 +148,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetTemporaryLocations(instrument.Code, filter, pageNumber, pageSize));
 
-        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
-
-        return result;
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     // Manager
@@ -176,9 +170,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetManagers(instrument.Code, filter, pageNumber, pageSize));
 
-        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
-
-        return result;
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     // Status
@@ -200,9 +192,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetStatuses(filter, pageNumber, pageSize));
 
-        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
-
-        return result;
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     // Manufacturer
@@ -235,9 +225,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
     {
         var response = await ExecuteAsync(() => _managementService.GetManufacturers(instrument.Designation, filter, pageNumber, pageSize));
 
-        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
-
-        return result;
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     // Manufacturer reference
@@ -261,9 +249,7 @@ public partial class InstrumentEditViewModel : BaseViewModel
         // change only references of the new one are offered.
         var response = await ExecuteAsync(() => _managementService.GetManufacturerReferences(instrument.Designation, instrument.Type, Manufacturer, filter, pageNumber, pageSize));
 
-        var result = response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
-
-        return result;
+        return response.Result?.Select(x => x.Name) ?? Enumerable.Empty<string>();
     }
 
     // Serial number

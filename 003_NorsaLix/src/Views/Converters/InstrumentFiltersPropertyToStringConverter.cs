@@ -19,12 +19,7 @@ public class InstrumentFiltersPropertyToStringConverter : IValueConverter
     public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
     {
         // Null or any value that is not an InstrumentFilterProperty gives an empty label.
-        InstrumentFilterProperty property;
-        if (value is InstrumentFilterProperty)
-        {
-            property = (InstrumentFilterProperty)value;
-        }
-        else
+        if (value is not InstrumentFilterProperty property)
         {
             return string.Empty;
         }

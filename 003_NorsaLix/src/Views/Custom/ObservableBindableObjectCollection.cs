@@ -47,19 +47,19 @@ namespace NorsaLix.Views.Custom
         internal static void RemoveBindings(IList<T> items)
         {
             // Items that are not BindableObject are left untouched, so T may be any type.
-            foreach (var item in items.Where(i => i is BindableObject))
+            foreach (var item in items.OfType<BindableObject>())
             {
-                (item as BindableObject).RemoveBinding(BindableObject.BindingContextProperty);
+                item.RemoveBinding(BindableObject.BindingContextProperty);
             }
         }
 
         internal static void SetBindings(IList<T> items, object bindingContext)
         {
-            foreach (var item in items.Where(i => i is BindableObject))
+            foreach (var item in items.OfType<BindableObject>())
             {
                 // Inherited rather than set directly, so a context the item sets on itself still
                 // takes precedence.
-                BindableObject.SetInheritedBindingContext(item as BindableObject, bindingContext);
+                BindableObject.SetInheritedBindingContext(item, bindingContext);
             }
         }
     }

@@ -63,7 +63,7 @@ public class SecureFiltersStorageService : SecureStorageService, IFiltersStorage
 
     private static ICollection<InstrumentFilter> GetInstrumentFiltersParametersCollectionByProperty(InstrumentFilterProperty property, InstrumentFilters filtersParameters)
     {
-        ICollection<InstrumentFilter> filters = property switch
+        return property switch
         {
             InstrumentFilterProperty.CLIENT_CODE => filtersParameters.ClientCodes,
             InstrumentFilterProperty.DESIGNATION => filtersParameters.Designations,
@@ -71,7 +71,6 @@ public class SecureFiltersStorageService : SecureStorageService, IFiltersStorage
             InstrumentFilterProperty.USAGE_STATUS => filtersParameters.UsageStatus,
             _ => throw new InvalidOperationException($"Property {property} is not mapped to any InstrumentFiltersParameters collection.")
         };
-        return filters;
     }
 
     private static IEnumerable<InstrumentFilter> LoadFiltersByProperty(InstrumentFilterProperty property)

@@ -35,7 +35,7 @@ namespace NorsaLix.Views.Custom.InteractiveGrid
 
         public object? TapCommandParameter
         {
-            get => (object?)GetValue(TapCommandParameterProperty);
+            get => GetValue(TapCommandParameterProperty);
             set => SetValue(TapCommandParameterProperty, value);
         }
 
@@ -47,7 +47,7 @@ namespace NorsaLix.Views.Custom.InteractiveGrid
 
         public object? LongPressCommandParameter
         {
-            get => (object?)GetValue(LongPressCommandParameterProperty);
+            get => GetValue(LongPressCommandParameterProperty);
             set => SetValue(LongPressCommandParameterProperty, value);
         }
 

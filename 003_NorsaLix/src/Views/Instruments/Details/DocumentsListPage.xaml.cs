@@ -91,8 +91,7 @@ public partial class DocumentsListPage : ContentPage
             return;
 
         // get document id to delete
-        var dirsenderbutton = sender as BottomSheetItem;
-        var documentVM = dirsenderbutton!.BindingContext as DocumentViewModel;
+        var documentVM = (sender as BottomSheetItem)!.BindingContext as DocumentViewModel;
 
         // Display snackbar with timeout
         MainThread.BeginInvokeOnMainThread(() =>

@@ -65,7 +65,7 @@ public partial class InstrumentInformationsPage : global::Microsoft.Maui.Control
 		header.SetBinding(global::NorsaLix.Views.Custom.Header.Header.TitleProperty, "Instrument.Identification");
 		header.SetBinding(global::NorsaLix.Views.Custom.Header.Header.SubTitleProperty, "Instrument.FullDesignation");
 		header.SetBinding(global::NorsaLix.Views.Custom.Header.Header.BackCommandProperty, "NavigateBackCommand");
-		var headerItems = (Collection<global::NorsaLix.Views.Custom.Header.HeaderItem>)(object)header.GetValue(global::NorsaLix.Views.Custom.Header.Header.ItemsProperty);
+		var headerItems = header.Items;
 		var editItem = new global::NorsaLix.Views.Custom.Header.HeaderItem();
 		editItem.SetValue(global::NorsaLix.Views.Custom.Header.HeaderItem.IconProperty, "edit_black");
 		editItem.Tapped += InstrumentUpdateTappedEvent;

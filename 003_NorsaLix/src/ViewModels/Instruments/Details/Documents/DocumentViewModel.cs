@@ -86,8 +86,7 @@ namespace NorsaLix.ViewModels.Instruments.Details.Documents
             { 
                 return;
             }
-            var thumbnailData = await _documentsService.GetDocumentThumbnail(document.Id);
-            byte[] thumbnailBytes = thumbnailData;
+            byte[] thumbnailBytes = await _documentsService.GetDocumentThumbnail(document.Id);
             // The bytes are captured so each stream request from the image source gets a fresh
             // stream positioned at the start.
             this.Thumbnail = ImageSource.FromStream(() => new MemoryStream(thumbnailBytes));

@@ -28,8 +28,8 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.ImageBuilder
                 var totalWidth = proxyCropRect.Height();
                 var targetWidth = (int)(totalWidth * targetWidthRatio);
                 var widthDiff = (totalWidth - targetWidth) / 2;
-                var newTop = (int)widthDiff + proxyCropRect.Top;
-                var newBottom = (int)newTop + targetWidth;
+                var newTop = widthDiff + proxyCropRect.Top;
+                var newBottom = newTop + targetWidth;
 
                 outRect.Top = newTop;
                 outRect.Bottom = newBottom;
@@ -45,8 +45,8 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.ImageBuilder
                 var totalHeight = proxyCropRect.Width();
                 var targetHeight = (int)(totalHeight * targetHeightRatio);
                 var heightDiff = (totalHeight - targetHeight) / 2;
-                var newLeft = (int)heightDiff + proxyCropRect.Left;
-                var newRight = (int)newLeft + targetHeight;
+                var newLeft = heightDiff + proxyCropRect.Left;
+                var newRight = newLeft + targetHeight;
 
                 outRect.Left = newLeft;
                 outRect.Right = newRight;
@@ -86,7 +86,7 @@ namespace NorsaLix.Platforms.Android.Views.NativeCameraView.ImageBuilder
             for (int y = 0; y < height; y++)
             {
                 var pY = yRowStride * y;
-                var uv_row_start = uvRowStride * (int)(y >> 1);
+                var uv_row_start = uvRowStride * (y >> 1);
 
                 for (int x = 0; x < width; x++)
                 {
