@@ -40,7 +40,7 @@ namespace NorsaLix.Views
         }
 
         /// <summary>
-        /// Togggle the visibility of the password
+        /// Toggle the visibility of the password
         /// </summary>
         private void TogglePasswordVisibility(object sender, EventArgs e)
         {

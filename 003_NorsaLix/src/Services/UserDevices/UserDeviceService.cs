@@ -47,7 +47,7 @@ namespace NorsaLix.Services.UserDevices
                 else
                 {
                     // Device disabled.
-                    // It's not aloowed to use a disabled device.
+                    // It's not allowed to use a disabled device.
                     result.UserDeviceForCurrentDevice = userDeviceForCurrentDevice;
                     result.IsCurrentDeviceEnabled = false;
                     result.CanUseCurrentDevice = false;

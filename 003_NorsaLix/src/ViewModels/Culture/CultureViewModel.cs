@@ -8,7 +8,7 @@ using System.Threading;
 namespace NorsaLix.ViewModels.Culture
 {
     /// <summary>
-    /// Viw model to manage culture change
+    /// View model to manage culture change
     /// </summary>
     public partial class CultureViewModel : ObservableObject
     {
@@ -35,7 +35,7 @@ namespace NorsaLix.ViewModels.Culture
 
         #endregion --- PROPERTIES ---
 
-        #region --- CONTRUCTORS ---
+        #region --- CONSTRUCTORS ---
 
         /// <summary>
         /// CultureViewModel constructor
@@ -45,12 +45,12 @@ namespace NorsaLix.ViewModels.Culture
             InitCurrentCulture();
         }
 
-        #endregion --- CONTRUCTORS ---
+        #endregion --- CONSTRUCTORS ---
 
         #region --- PRIVATE METHODS ---
 
         /// <summary>
-        /// Init defaut culture
+        /// Init default culture
         /// </summary>
         private void InitCurrentCulture()
         {
@@ -119,7 +119,7 @@ namespace NorsaLix.ViewModels.Culture
             // change app culture
             SetCulture(value);
             
-            // if culture is different, reload app to used new ressources
+            // if culture is different, reload app to use new resources
             if (!value.Equals(oldCulture))
             {
                 RefreshPage();

@@ -14,7 +14,7 @@ public partial class InstrumentInformationsPage : ContentPage
     private readonly InstrumentEditNavigationViewModel _instrumentEditNavigationVM;
     private readonly InstrumentInformationsViewModel _informationsVM;
     #endregion
-    #region proprties
+    #region properties
     public SystemSettingsViewModel SystemSettingsVM { get; }
     #endregion
     #region named elements

@@ -150,7 +150,7 @@ public partial class InterventionsListPage
     }
 
     /// <summary>
-    ///     Event occuring when user pressed on the comment label.
+    ///     Event occurring when user pressed on the comment label.
     /// </summary>
     /// <remarks>
     ///     If the label is truncated, it will be wrapped, otherwise it will be truncated.
@@ -186,7 +186,7 @@ public partial class InterventionsListPage
     }
 
     /// <summary>
-    ///     Event occuring when user tapped on the edit button of an intervention.
+    ///     Event occurring when user tapped on the edit button of an intervention.
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
@@ -205,7 +205,7 @@ public partial class InterventionsListPage
     }
 
     /// <summary>
-    ///     Event occuring when user tapped on the delete button of an intervention.
+    ///     Event occurring when user tapped on the delete button of an intervention.
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>
@@ -295,7 +295,7 @@ public partial class InterventionsListPage
     }
 
     /// <summary>
-    ///     Event occuring when user tapped on the "Document" tile to download a document.
+    ///     Event occurring when user tapped on the "Document" tile to download a document.
     /// </summary>
     /// <param name="sender"></param>
     /// <param name="e"></param>

@@ -94,7 +94,7 @@ namespace NorsaLix.ViewModels.Instruments.Details.Documents
                 IsBusy = false;
                 return false;
             }
-            // wait to be sure that the file is writed in file system
+            // wait to be sure that the file is written in the file system
             await Task.Delay(500);
 
             // Last() throws if the content type maps to no known extension.
