@@ -45,15 +45,13 @@ namespace NorsaLix.ViewModels.Instruments
         /// </summary>
         private async Task UpdateInstrumentsByIds(IEnumerable<string> instrumentIds)
         {
-            Instrument instrument;
             foreach (var selectableInstrument in Items)
             {
                 if (instrumentIds.Contains(selectableInstrument.Item.Id))
                 {
                     // One fetch per matching entry, awaited one after another. The loop stays on
                     // the same item list across each await.
-                    instrument = await _instrumentsService.GetInstrumentById(selectableInstrument.Item.Id);
-                    selectableInstrument.Item = instrument;
+                    selectableInstrument.Item = await _instrumentsService.GetInstrumentById(selectableInstrument.Item.Id);
                 }
             }
         }

@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using NorsaLix.Models.Settings;
 using NorsaLix.Services.Settings;
 
 namespace NorsaLix.ViewModels.Settings
@@ -19,17 +18,14 @@ namespace NorsaLix.ViewModels.Settings
         }
         private async Task LoadSystemSettings()
         {
-            async Task<SystemSettings> task() => await _systemSettingService.GetSystemSettings();
-
-            var result = await ExecuteAsync(task);
+            var result = await ExecuteAsync(() => _systemSettingService.GetSystemSettings());
             // The error has already been shown or navigation triggered by the base handler, so
             // nothing more is done here.
             if (!result.IsSuccess)
             {
                 return;
             }
-            SystemSettings systemSettings = result.Result;
-            CurrencySymbol = systemSettings.CurrencySymbol;
+            CurrencySymbol = result.Result.CurrencySymbol;
         }
     }
 }

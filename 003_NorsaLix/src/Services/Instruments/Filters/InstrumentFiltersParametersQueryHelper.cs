@@ -37,7 +37,7 @@ public static class InstrumentFiltersParametersQueryHelper
         foreach ((var listName, var list) in listsToConsider)
         {
             var parameterName = MapListNameToQueryParameterName(listName);
-            GetParametersFromFiltersLists(builder, parameterName, list);
+            AppendParametersFromFiltersList(builder, parameterName, list);
         }
         return builder.ToString();
     }
@@ -68,7 +68,7 @@ public static class InstrumentFiltersParametersQueryHelper
             .Where(tuple => tuple.Item2 != filtersToExclude);
     }
 
-    private static void GetParametersFromFiltersLists(StringBuilder sb, string parameterName, IEnumerable<InstrumentFilter> filters)
+    private static void AppendParametersFromFiltersList(StringBuilder sb, string parameterName, IEnumerable<InstrumentFilter> filters)
     {
         foreach (var filter in filters)
         {
