@@ -18,12 +18,22 @@ public class InstrumentsListTests
         var vm = list.InstrumentsVM;
 
         // Scrolling near the end loads the next page; while it loads, a pull to refresh is refused.
+        // The pull comes as soon as the load has disabled the refresh: a page from this machine's
+        // server can arrive before the scroll's call returns.
         var (collection, refreshView) = await app.OnMain(() => (Screen.Find<CollectionView>(list).Single(), Screen.Find<RefreshView>(list).Single()));
+        bool? pulled = null;
+        vm.RefreshCommand.CanExecuteChanged += (_, _) =>
+        {
+            if (vm.IsLoading && pulled is null)
+            {
+                ((IRefreshView)refreshView).IsRefreshing = true;
+                pulled = refreshView.IsRefreshing;
+            }
+        };
         Assert.False(await app.OnMain(() =>
         {
             collection.RemainingItemsThresholdReachedCommand.Execute(null);
-            ((IRefreshView)refreshView).IsRefreshing = true;
-            return refreshView.IsRefreshing;
+            return pulled;
         }));
         await app.WaitFor(() => vm.IsLoading ? null : list);
         Assert.Equal(40, await app.OnMain(() => vm.Items.Count));
